@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class LevelSelectionMenuListnerNew : MonoBehaviour
+{
+	public VehicleMenuManager vehicleMenuManager;
+	public int currentPlayableCar;
+
+	public GameObject lockedSprite, SelectedSprite;
+	public GameObject lockedGameObject, SelectedGameObject;
+
+	public static int CurrentCarClicked;
+
+	// Use this for initialization
+	void Start()
+	{
+		currentPlayableCar = UserPrefs.currentVehicle;
+		RefreshStatus();
+	}
+
+	public void RefreshStatus()
+	{
+		// The object name must be the 1-based vehicle number, so "3" reads index 2. A non-numeric
+		// name throws.
+		if (UserPrefs.vehicleUnlockArray[int.Parse(name)-1])
+		{
+			// This only ever hides the lock and never shows it again.
+			if (lockedSprite != null)
+			{
+				lockedSprite.gameObject.SetActive(false);
+			}
+		}
+	}
+	// Update is called once per frame
+	void Update()
+	{
+	}
+
+	public void OnClick()
+	{
+		if (UserPrefs.vehicleUnlockArray[int.Parse(name) - 1])
+		{
+			CurrentCarClicked = int.Parse(name);
+			// Stored zero-based: button "3" gives CurrentCarClicked 3 and currentVehicle 2.
+			UserPrefs.currentVehicle = CurrentCarClicked  - 1;
+			SingeltonBase<GAManager>.Instance.LogDesignEvent("VehicleSelectionMenu:Vehicle" + UserPrefs.currentVehicle + ":Selected");
+
+			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
+		}
+	}
+}
