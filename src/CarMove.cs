@@ -43,6 +43,11 @@ public class CarMove : MonoBehaviour
     public GameObject[] SpeedEffects;
 
     public GameObject _Camera;
+
+    /// <summary>
+    /// Crashed and not yet revived.
+    /// </summary>
+    public bool isRocketDestroyed { get { return isReborn && !isCarAlive; } }
   
     void Start()
     {
@@ -287,6 +292,21 @@ public class CarMove : MonoBehaviour
     void enablePlayButton()
     {
         SingeltonBase<GamePlayHandler>.Instance.hud.enableTapToContinue();
+    }
+
+    /// <summary>
+    /// The engine's idle sound, off while the game is paused.
+    /// </summary>
+    public void SetRocketIdleSound(bool isOn)
+    {
+        if (isOn)
+        {
+            SingeltonBase<SoundManager>.Instance.PlayRocketEngineSound();
+        }
+        else
+        {
+            SingeltonBase<SoundManager>.Instance.StopRocketEngineSound();
+        }
     }
 
     public void Revive()

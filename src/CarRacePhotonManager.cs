@@ -292,6 +292,7 @@ public class CarRacePhotonManager : MonoBehaviour
     void CarSpawn()
     {
         // Spawn indexes spawn points by this ID minus one.
+        game.SelectVehicle(UserPrefs.currentVehicle);
         game.Spawn(PhotonNetwork.player.ID);
 
     }

@@ -12,7 +12,7 @@ public class GameManager : SingeltonBase<GameManager> {
         LEVELSKIP, LEVELSETTINGS, LEVELSHOP, LEVELEXIT, EPISODEUNLOCK, LOADING, REWARDMENU, UNLOCKMODES, UNLOCKALL, UNLOCKALLLEVELS, LOCKEDVEHICLEUNLOCK, OUTOFCOINSENGINEUPGRADE, OUTOFCOINSSTEERINGUPGRADE, OUTOFCOINSBRAKESUPGRADE,
         OUTOFCOINSTYRESUPGRADE, OUTOFCOINSWHEELUPGRADE, OUTOFCOINSHANDLINGUPGRADE, CONFIRMENGINEUPGRADE, CONFIRMSTEERINGUPGRADE, CONFIRMBRAKESUPGRADE, CONFIRMTYRESUPGRADE, CONFIRMCOLORUPGRADE, CONFIRMWHEELUPGRADE, CONFIRMHANDLINGUPGRADE, VEHICLEUNLOCK,
         VEHICLENOTUNLOCKED, DISABLEHUD, LEVELCONTINUE, GAMEPLAYEXIT, TWEETDAILOG, SHOWAD, NEWEPISODEUNLOCKED, LEVELSELECTIONMENU, LEVELSELECTION_SCROLLABLE, NOREWARD, REWARDEDVIDEO, NEWVEHICLEUNLOCKED,
-        MODEUNLOCKED, EPISODELOCKED, FREECOINS, DOUBLEREWARD, LEVELNOTUNLOCKED, REVIVE, LEVELOUTOFTIME, CPCategory
+        MODEUNLOCKED, EPISODELOCKED, FREECOINS, DOUBLEREWARD, LEVELNOTUNLOCKED, REVIVE, LEVELOUTOFTIME, CPCategory, Null
     }
 
     public enum SoundState
@@ -118,7 +118,6 @@ public class GameManager : SingeltonBase<GameManager> {
         if (UserPrefs.currentLevelForRateUs % 3 == 0 && state == GameState.LEVELCOMPLETE && previousGameState != GameState.RATEUS && !UserPrefs.isRatesUS && !UserPrefs.RateUsNeverClicked)
         {
 
-            SetGameState(GameState.LEVELENJOY);
             SetGameState(GameState.RATEUS);
             state = GameState.LEVELENJOY;
         }
@@ -287,6 +286,7 @@ public class GameManager : SingeltonBase<GameManager> {
     #region AddTime Functions
     public void AddTime(float time)
     {
+        SingeltonBase<GamePlayHandler>.Instance.levelsManagerScript.AddTime(time);
     }
     #endregion
 
@@ -354,7 +354,7 @@ public class GameManager : SingeltonBase<GameManager> {
                     case GameState.FREECOINS:
                         UserPrefs.totalCoins += Constants.rewardedCashAmount;
                         UserPrefs.Save();
-                        FindObjectOfType<MainMenuEventListenerUGUI>().updateCoinsText();
+                        FindObjectOfType<MainMenuEventListner>().updateCoinsText();
                         break;
 
                     case GameState.DOUBLEREWARD:

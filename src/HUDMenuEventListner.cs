@@ -89,7 +89,7 @@ public class HUDMenuEventListner : MonoBehaviour
 	/// Shows minutes and seconds only, truncating fractions. 125 s gives "02:05", 3725 s also gives
 	/// "02:05" because hours are dropped.
 	/// </summary>
-	string TimeFormat(float timeInSeconds)
+	public string TimeFormat(float timeInSeconds)
 	{
 		TimeSpan t = TimeSpan.FromSeconds(timeInSeconds);
 		return string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class LevelSelectionMenuListnerNew : MonoBehaviour
 {
-	public VehicleMenuManager vehicleMenuManager;
+	public LevelSelectionMenuManager vehicleMenuManager;
 	public int currentPlayableCar;
 
 	public GameObject lockedSprite, SelectedSprite;
@@ -40,8 +40,8 @@ public class LevelSelectionMenuListnerNew : MonoBehaviour
 		if (UserPrefs.vehicleUnlockArray[int.Parse(name) - 1])
 		{
 			CurrentCarClicked = int.Parse(name);
-			// Stored zero-based: button "3" gives CurrentCarClicked 3 and currentVehicle 2.
-			UserPrefs.currentVehicle = CurrentCarClicked  - 1;
+			// Stored 1-based, as GameManager and CarRacePhotonDemo read it: button "3" gives vehicle 3.
+			UserPrefs.currentVehicle = CurrentCarClicked;
 			SingeltonBase<GAManager>.Instance.LogDesignEvent("VehicleSelectionMenu:Vehicle" + UserPrefs.currentVehicle + ":Selected");
 
 			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);

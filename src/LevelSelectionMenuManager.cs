@@ -27,6 +27,7 @@ public class LevelSelectionMenuManager : MonoBehaviour {
     }
 
     void Update() {
+        dragPanel.anchoredPosition = MoveVector;
     }
    
     public void Back() {

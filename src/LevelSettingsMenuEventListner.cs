@@ -160,7 +160,9 @@ public class LevelSettingsMenuEventListner : MonoBehaviour {
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
     }
 
-    public void ChangeRes() { }
+    public void ChangeRes() {
+        QualitySettings.SetQualityLevel(2 - UserPrefs.resolution, true);
+    }
 
     /// <summary>
     /// Differs from InitializeControls only by case; this one toggles the primary and secondary

@@ -37,6 +37,10 @@ public class MainMenuEventListner : MonoBehaviour {
     }
     void Update() {
     }
+
+    public void updateCoinsText() {
+        coinsLabel.text = UserPrefs.totalCoins.ToString();
+    }
     public void Play() {
         SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Play");
         SingeltonBase<MenuManager>.Instance.SwitchNextMenu();

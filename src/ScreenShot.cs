@@ -35,7 +35,7 @@ public class ScreenShot : MonoBehaviour
         yield return 0;
 
         byte[] bytes = texture.EncodeToPNG();
-        File.WriteAllBytes(Application.dataPath + @"Desktop/testscreen-" + count + ".png", bytes);
+        File.WriteAllBytes(Application.dataPath + @"/testscreen-" + count + ".png", bytes);
         count++;
 
 

@@ -207,6 +207,7 @@ public class SubMenusManager : SingeltonBase <SubMenusManager>
 	/// <param name="temp">Temp.</param>
 	public void SetHud(GameObject temp)
 	{
+		hud = temp;
 	}
 	
 	/// <summary>
@@ -216,6 +217,7 @@ public class SubMenusManager : SingeltonBase <SubMenusManager>
 	{
 		if(hud)
 		{
+			Destroy(hud);
 		}
 	}
 	

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's log calls, handed on to Unity's Debug.
+/// </summary>
+public static class DebugNew
+{
+	public static void Log(object message)
+	{
+		Debug.Log(message);
+	}
+
+	public static void LogError(object message)
+	{
+		Debug.LogError(message);
+	}
+}
