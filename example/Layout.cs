@@ -300,11 +300,14 @@ public static class Layout
         Popup<LoadingMenuEventListner>("MenusNew/Loading");
         Popup<LevelSettingsMenuEventListner>("MenusNew/LevelSettings");
         Popup<StoreMenuEventListner>("MenusNew/StoreMenu", store =>
+        {
+            Wire(store.gameObject.AddComponent<RemoveBanner>());
             store.arrayOfCoins = Enumerable.Range(1, 5).Select(i => new CoinsDetail
             {
                 PackageCoinslbl = Obj("Coins" + i, store.gameObject).AddComponent<UILabel>(),
                 packageAmountlbl = Obj("Price" + i, store.gameObject).AddComponent<UILabel>()
-            }).ToArray());
+            }).ToArray();
+        });
         const string sub = "MenusNew/SubMenusNew/";
         Popup<LevelCompleteMenuLocalize>(sub + "LevelComplete", complete =>
         {

@@ -10,6 +10,7 @@
 //   key K                       press a key for one frame
 //   contact A B                 a collision between objects A and B
 //   trigger A B [enter|stay|exit]  a trigger contact
+//   state NAME                  the game opens a screen: GameManager.ChangeState(GameState.NAME)
 //   video                       the ad network fills a rewarded video
 //   show OBJECT [MEMBER ...]    print an object's position, or members (Component.field or .property)
 //   pause | resume              the app goes to the background and back (OnApplicationPause)
@@ -61,6 +62,7 @@ public static class Program
             case "key": Engine.Step(() => Engine.PressKey(w[1])); Engine.Step(); break;
             case "contact": Engine.Step(() => Engine.Collide(Find(w[1]), Find(w[2]))); break;
             case "trigger": Engine.Step(() => Engine.Trigger(Find(w[1]), Find(w[2]), w.Length > 3 ? char.ToUpper(w[3][0]) + w[3].Substring(1) : "Enter")); break;
+            case "state": Engine.Step(() => SingeltonBase<GameManager>.Instance.ChangeState((GameManager.GameState)Enum.Parse(typeof(GameManager.GameState), w[1]))); break;
             case "video": TapdaqManager.Instance.LoadRewardedVideo(); Console.WriteLine("  host: a rewarded video is loaded"); break;
             case "show": Show(Find(w[1]), w.Skip(2)); break;
             case "pause": Engine.Step(() => Engine.SendToAll("OnApplicationPause", true)); break;
@@ -75,6 +77,8 @@ public static class Program
                 break;
             default: throw new ArgumentException("unknown command " + w[0]);
         }
+        // What the input opened starts in the next frame, as Unity shows it.
+        if (new[] { "press", "contact", "trigger", "state", "join", "leave", "spawn" }.Contains(w[0])) Engine.Step();
     }
 
     /// <summary>An active object by name; a name the engine or the network lengthened is found by its start.</summary>

@@ -20,8 +20,9 @@ public static class UserPrefs
 
 	/// <summary>Indexed by episode - 1: the highest unlocked level of each episode.</summary>
 	public static int[] unlockLevelsArrays = { 1, 1, 1, 1, 1 };
-	public static bool[] episodeUnlockArray = { true, false, false, false, false };
 	public static bool[] modesUnlockArray = { true, false, false, false, false };
+	/// <summary>Episodes are the game modes (see currentEpisode), so both names hold one array.</summary>
+	public static bool[] episodeUnlockArray = modesUnlockArray;
 	public static bool[] vehicleUnlockArray = { true, false, false, false, false };
 
 	/// <summary>
@@ -78,7 +79,6 @@ public static class UserPrefs
 		for (int i = 0; i < unlockLevelsArrays.Length; i++)
 		{
 			Int("unlockLevels" + i, ref unlockLevelsArrays[i], save);
-			Bool("episodeUnlock" + i, ref episodeUnlockArray[i], save);
 			Bool("modesUnlock" + i, ref modesUnlockArray[i], save);
 			Bool("vehicleUnlock" + i, ref vehicleUnlockArray[i], save);
 		}

@@ -2,6 +2,7 @@
 // (a test's call, or the host's, as the network's fill would); a shown video reports finished, a missing
 // one failed. Interstitials and cross-promotion show a blank creative and are printed.
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,11 +32,17 @@ public class TapdaqManager : MonoBehaviour
 
     public bool IsRewardedVideoReady() { return rewardedVideoLoaded; }
 
-    /// <summary>Plays the loaded video; onClosed hears whether it was watched to the end.</summary>
+    /// <summary>Plays the loaded video; onClosed hears, a frame later, whether it was watched to the end.</summary>
     public void ShowRewardedVideo(Action<bool> onClosed)
     {
         bool watched = rewardedVideoLoaded;
         rewardedVideoLoaded = false;
+        StartCoroutine(Play(watched, onClosed));
+    }
+
+    IEnumerator Play(bool watched, Action<bool> onClosed)
+    {
+        yield return null;
         Debug.Log(watched ? "ad: rewarded video watched" : "ad: no rewarded video to show");
         onClosed(watched);
     }
