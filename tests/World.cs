@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using GameAnalyticsSDK;
 using UnityEngine;
 using Xunit;
@@ -11,6 +15,9 @@ using Xunit;
 public static class World
 {
     static bool registered;
+
+    /// <summary>What the game logged since the start.</summary>
+    public static readonly List<string> Log = new List<string>();
 
     public static void Start(string scene = "MenusScene")
     {
@@ -28,12 +35,30 @@ public static class World
         }
         Engine.Reset();
         PhotonServer.Reset();
-        typeof(UserPrefs).TypeInitializer.Invoke(null, null);
+        ResetUserPrefs();
         Constants.GameMode = Constants.GAME_MODE.NORMAL;
         GameAnalytics.events.Clear();
         UnityEngine.Random.generator = new System.Random(1);
         Engine.ThrowExceptions = true;
         PlayerPrefs.DeleteAll();
+        Log.Clear();
+        Debug.output = Log.Add;
+    }
+
+    static Dictionary<FieldInfo, object> defaults;
+
+    /// <summary>UserPrefs as a new install has them; an array held under two names stays one array.</summary>
+    static void ResetUserPrefs()
+    {
+        FieldInfo[] fields = typeof(UserPrefs).GetFields(BindingFlags.Public | BindingFlags.Static);
+        if (defaults == null) defaults = Copy(fields.ToDictionary(f => f, f => f.GetValue(null)));
+        foreach (KeyValuePair<FieldInfo, object> field in Copy(defaults)) field.Key.SetValue(null, field.Value);
+    }
+
+    static Dictionary<FieldInfo, object> Copy(Dictionary<FieldInfo, object> values)
+    {
+        Dictionary<object, object> copies = new Dictionary<object, object>();
+        return values.ToDictionary(v => v.Key, v => v.Value is Array a ? (copies.TryGetValue(a, out object c) ? c : copies[a] = a.Clone()) : v.Value);
     }
 
     public static void Open(string scene = "MenusScene")

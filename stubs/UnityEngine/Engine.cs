@@ -102,8 +102,16 @@ namespace UnityEngine
         /// <summary>Starts over, as a new run of the player would: every object is destroyed, time is zero.</summary>
         public static void Reset()
         {
+            bool throwing = ThrowExceptions;
+            ThrowExceptions = false;
             foreach (GameObject go in objects.Where(g => g && !g.IsAsset && g.transform.parent == null).ToList()) DestroyNow(go);
-            foreach (GameObject go in objects.Where(g => !g.IsAsset).ToList()) { go.destroyed = true; objects.Remove(go); }
+            ThrowExceptions = throwing;
+            foreach (GameObject go in objects.Where(g => !g.IsAsset).ToList())
+            {
+                go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+                objects.Remove(go);
+            }
             destroyQueue.Clear();
             invokes.Clear();
             coroutines.Clear();
@@ -207,7 +215,7 @@ namespace UnityEngine
             {
                 // Unity logs an exception thrown by a script's message and goes on with the frame.
                 Debug.LogError(e.InnerException.GetType().Name + " in " + b.GetType().Name + "." + method + ": " + e.InnerException.Message);
-                if (ThrowExceptions) throw e.InnerException;
+                if (ThrowExceptions) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
             }
         }
 
