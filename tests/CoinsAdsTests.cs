@@ -1,0 +1,196 @@
+using System.Linq;
+using GameAnalyticsSDK;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 12-15: coins and the store, ads and rewarded videos, cross-promotion, analytics.</summary>
+public class CoinsAdsTests
+{
+    const string Pack = "com.brilaro.driving.academy.reloaded.20000coins";
+
+    static GameManager Game { get { return SingeltonBase<GameManager>.Instance; } }
+
+    [Fact]
+    public void StoreShowsThePackagesAndTheTotalAndGoesBackWhereItCameFrom()
+    {
+        World.Start();
+        UserPrefs.totalCoins = 70;
+        World.Play("press MainMenuEventListner.ShowSettings", "press LevelSettingsMenuEventListner.ShowShopMenu");
+        Assert.Equal("$19.99", World.Get<UILabel>("Price5").text);
+        Assert.Equal("5,000", World.Get<UILabel>("Coins1").text);
+        Assert.Equal("70", Object.FindObjectOfType<StoreMenuEventListner>().coinslbl.text);
+        Assert.True(World.Get<Transform>("addMessage").gameObject.activeSelf);
+        World.Play("press StoreMenuEventListner.BackBtn");
+        Assert.Equal(GameManager.GameState.LEVELSETTINGS, World.State);
+    }
+
+    [Fact]
+    public void BuyCoinsPromptReturnsToTheCrashScreenAfterTheStoreOrBackOnNo()
+    {
+        World.Start();
+        World.IntoRace();
+        World.Play("press HUDMenuEventListner.togglePlay", "video", "contact PlayerCar Obstacle", "state OUTOFCOINSWHEELUPGRADE");
+        World.Play("press LevelBuyCoinListener.NoBtnOnBuyCoin");
+        Assert.Equal(GameManager.GameState.CRASHED, World.State);
+        World.Play("state OUTOFCOINSWHEELUPGRADE", "press LevelBuyCoinListener.YesBtnOnBuyCoinClicked");
+        Assert.Equal(GameManager.GameState.STORE, World.State);
+        Assert.Null(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
+        World.Play("press StoreMenuEventListner.BackBtn");
+        Assert.Equal(GameManager.GameState.CRASHED, World.State);
+        Assert.NotNull(Object.FindObjectOfType<LevelCrashMenuLocalize>());
+    }
+
+    [Fact]
+    public void OutOfCoinsOkayPlaysTheVideoForCoinsOrSaysNoVideo()
+    {
+        World.Start();
+        World.Play("state OUTOFCOINS", "press LevelOutOfCoins.Okay");
+        Assert.Equal(0, UserPrefs.totalCoins);
+        Assert.NotNull(Program.Find("NoVideoAvailable(Clone)"));
+        Assert.Equal(GameManager.GameState.MAINMENU, World.State);
+        World.Play("state OUTOFCOINS", "video", "press LevelOutOfCoins.Okay");
+        Assert.Equal(Constants.rewardedCashAmount, UserPrefs.totalCoins);
+        World.Play("state OUTOFCOINS", "press LevelOutOfCoins.Close");
+        Assert.Null(Object.FindObjectOfType<LevelOutOfCoins>());
+        World.Play("state OUTOFCOINS", "press LevelOutOfCoins.HomeButton");
+        Assert.Equal(GameManager.GameState.MAINMENU, World.State);
+    }
+
+    [Fact]
+    public void PurchaseResultAddsCoinsOnlyForAVerifiedPurchase()
+    {
+        World.Start();
+        Game.PurchaseProductResult(Pack, true, true, "data", "sig", null);
+        Engine.Step();
+        Assert.Equal(0, UserPrefs.totalCoins);
+        Assert.Equal("Unable to verifiy purchase.", Object.FindObjectOfType<IAPResultHandler>().msg.text);
+        World.Play("press IAPResultHandler.OnClickCross");
+        Assert.Null(Object.FindObjectOfType<IAPResultHandler>());
+
+        Game.PurchaseProductResult(Pack, false, false, "data", "sig", null);
+        Engine.Step();
+        Assert.Equal("Unable to buy 1.99 coins.", Object.FindObjectOfType<IAPResultHandler>().msg.text);
+        Assert.False(UserPrefs.isIgnoreAds);
+
+        Game.PurchaseProductResult(Pack, true, false, "data", "sig", null);
+        Engine.Step();
+        Assert.Equal(20000, UserPrefs.totalCoins);
+        Assert.True(UserPrefs.isIgnoreAds);
+        Assert.Contains("business 199 USD CoinsPack:" + Pack + " cart Store", GameAnalytics.events);
+        World.Play("press MainMenuEventListner.ShowShopMenu");
+        Assert.False(World.Get<Transform>("addMessage").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PurchaseSuccessfulDialogClosesToLevelSelection()
+    {
+        World.Start();
+        Object.Instantiate(Resources.Load("MenusNew/SubMenusNew/PurchaseSuccessful"));
+        World.Play("press PurchaseSuccessfullEventListner.OnClickCross");
+        Assert.Equal(GameManager.GameState.LEVELSELECTIONMENU, World.State);
+        Assert.Null(Object.FindObjectOfType<PurchaseSuccessfullEventListner>());
+    }
+
+    [Fact]
+    public void InterstitialShowsOnShowAdOnceInItsPacingAndNeverAfterAdsAreBought()
+    {
+        World.Start();
+        World.Play("state SHOWAD");
+        Assert.Single(World.Log, l => l.Contains("interstitial"));
+        World.Play("state SHOWAD");
+        Assert.Single(World.Log, l => l.Contains("interstitial"));
+        UserPrefs.adLastTime = System.DateTime.Now.AddMinutes(-Constants.TIME_TO_SHOW_AD).ToBinary().ToString();
+        World.Play("state SHOWAD");
+        Assert.Equal(2, World.Log.Count(l => l.Contains("interstitial")));
+        UserPrefs.adLastTime = "";
+        UserPrefs.isIgnoreAds = true;
+        World.Play("state SHOWAD");
+        Assert.Equal(2, World.Log.Count(l => l.Contains("interstitial")));
+    }
+
+    [Fact]
+    public void EachRewardedStateGetsItsRewardWhenTheVideoIsWatched()
+    {
+        World.Start();
+        World.Play("state FREECOINS", "video");
+        SingeltonBase<AdsManager>.Instance.ShowRewardedVideo();
+        World.Play("wait 0.1");
+        Assert.Equal(Constants.rewardedCashAmount, UserPrefs.totalCoins);
+        Assert.Equal("500", World.Get<UILabel>("coinsLabel").text);
+        Assert.Contains("design RewardedVideos:Success", GameAnalytics.events);
+
+        World.Play("state EPISODELOCKED", "video");
+        SingeltonBase<AdsManager>.Instance.ShowRewardedVideo();
+        World.Play("wait 0.1");
+        Assert.True(UserPrefs.modesUnlockArray[1]);
+        Assert.True(World.Get<Transform>("FreeSprite").gameObject.activeSelf);
+
+        UserPrefs.currentVehicle = 4;
+        World.Play("state LOCKEDVEHICLEUNLOCK", "video");
+        SingeltonBase<AdsManager>.Instance.ShowRewardedVideo();
+        World.Play("wait 0.1");
+        Assert.True(UserPrefs.vehicleUnlockArray[3]);
+    }
+
+    [Fact]
+    public void DoubleRewardPaysTheLevelRewardAgainAfterItsVideo()
+    {
+        World.Start();
+        World.IntoRace();
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd");
+        int coins = UserPrefs.totalCoins;
+        World.Play("press LevelCompleteMenuLocalize.rewardedVideoDoubleCoins");
+        Assert.Equal(coins, UserPrefs.totalCoins);
+        Assert.Contains("design RewardedVideos:Failed", GameAnalytics.events);
+        World.Play("video", "press LevelCompleteMenuLocalize.rewardedVideoDoubleCoins");
+        Assert.Equal(GameManager.GameState.LEVELCOMPLETE, World.State);
+        Assert.True(UserPrefs.totalCoins >= coins + 410);
+    }
+
+    [Fact]
+    public void AFailedReviveVideoFailsTheLevel()
+    {
+        World.Start();
+        World.IntoRace();
+        World.Play("press HUDMenuEventListner.togglePlay", "video", "contact PlayerCar Obstacle");
+        // The video offered at the crash is gone by the time the player asks for it.
+        TapdaqManager.Instance.ShowRewardedVideo(watched => { });
+        World.Play("press LevelCrashMenuLocalize.btnRevive");
+        Assert.Contains("design RewardedVideos:Failed", GameAnalytics.events);
+        SoundManager sound = Object.FindObjectOfType<SoundManager>();
+        Assert.Same(sound.levelFailSound, sound.gamePlayEffectsSource.lastOneShot);
+        Assert.False(World.Get<CarMove>("PlayerCar").isCarAlive);
+        Assert.NotNull(Program.Find("NoVideoAvailable(Clone)"));
+    }
+
+    [Fact]
+    public void CrossPromotionShowsAtTheLevelEndAndClicksReportByLevel()
+    {
+        World.Start();
+        World.IntoRace();
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd");
+        Assert.True(World.Get<Transform>("CrosspromotionContainerLevelEnd").gameObject.activeSelf);
+        Assert.NotNull(World.Get<UnityEngine.UI.Image>("CrossPromotionImageLevelEnd").sprite);
+        World.Play("press TapdaqListener.ClickOverAll", "press TapdaqListener.HideOverAllCP");
+        Assert.Contains("  log: ad: cross-promotion GetItNow CPCategory", World.Log);
+        Assert.False(World.Get<Transform>("CrosspromotionContainerLevelEnd").gameObject.activeSelf);
+        World.Play("press TapdaqListener.ClickCategory", "press TapdaqListener.ClickCategoryNotNow");
+        Assert.Contains("  log: ad: cross-promotion GetItNow CPOverAll", World.Log);
+        Assert.Contains("  log: ad: cross-promotion Cancel CPCategory", World.Log);
+        UserPrefs.currentLevel = 2;
+        World.Play("press TapdaqListener.ClickCategoryNotNow");
+        Assert.Contains("  log: ad: cross-promotion Cancel CPOverAll", World.Log);
+        Assert.False(World.Get<Transform>("CrosspromotionContainer").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AnalyticsGetsDesignAndProgressionEventsOfTheRace()
+    {
+        World.Start();
+        World.IntoRace();
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar Obstacle");
+        Assert.Contains("design MainMenu:Play", GameAnalytics.events);
+        Assert.Contains("progression Start LevelStart:CareerMode:LevelNumber1", GameAnalytics.events);
+        Assert.Contains("progression Fail LevelFail:CareerMode:LevelNumber1 score 0", GameAnalytics.events);
+    }
+}
