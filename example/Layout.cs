@@ -28,7 +28,7 @@ public static class Layout
     {
         explosion = Engine.RegisterPrefab("Effects/Explosion", root => { });
         photonCars = Enumerable.Range(1, 5).Select(i => Engine.RegisterPrefab("PhotonVehicles/Car" + i, PhotonCar).GetComponent<CarMoveMulti>()).ToArray();
-        aiRacers = new[] { AIRacer("AIRacer1"), AIRacer("AIRacer2") };
+        aiRacers = new[] { AIRacer("AIRacer1", 22), AIRacer("AIRacer2", 15) };
         Engine.RegisterScene("MenusScene", MenusScene);
         Engine.RegisterScene("GameScene", GameScene);
         Engine.RegisterScene("Classic Runner Photon MultiPlayer", PhotonScene);
@@ -241,7 +241,8 @@ public static class Layout
         car.AddComponent<CarRacePhotonNetwork>();
     }
 
-    static AICarMove AIRacer(string name)
+    /// <summary>An AI filler of the online race; the two differ in speed (the player's car drives 20).</summary>
+    static AICarMove AIRacer(string name, float speed)
     {
         GameObject prefab = Engine.RegisterPrefab(name, car =>
         {
@@ -250,7 +251,7 @@ public static class Layout
             car.AddComponent<PhotonView>();
             car.AddComponent<Rigidbody>();
             car.AddComponent<BoxCollider>();
-            AICar(car, 18);
+            AICar(car, speed);
         });
         return prefab.GetComponent<AICarMove>();
     }

@@ -78,7 +78,7 @@ public static class Program
             default: throw new ArgumentException("unknown command " + w[0]);
         }
         // What the input opened starts in the next frame, as Unity shows it.
-        if (new[] { "press", "contact", "trigger", "state", "join", "leave", "spawn" }.Contains(w[0])) Engine.Step();
+        if (new[] { "press", "contact", "trigger", "state", "join", "leave", "spawn", "update" }.Contains(w[0])) Engine.Step();
     }
 
     /// <summary>An active object by name; a name the engine or the network lengthened is found by its start.</summary>

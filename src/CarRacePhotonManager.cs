@@ -241,6 +241,7 @@ public class CarRacePhotonManager : MonoBehaviour
     public void SetPlayerName(string name)
     {
         PhotonNetwork.playerName = name;
+        nameOfPlayer = name;
         PlayerPrefs.SetString("Name", PhotonNetwork.playerName);
         playerName.gameObject.SetActive(false);
 

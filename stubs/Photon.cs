@@ -46,6 +46,8 @@ public class Room
     public bool IsVisible = true;
     public byte MaxPlayers;
     internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
+    /// <summary>The server numbers the players of each room from 1 in the order they enter it.</summary>
+    internal int lastActor;
     public int PlayerCount { get { return players.Count; } }
 }
 
@@ -195,7 +197,6 @@ public static class PhotonServer
 {
     internal static readonly List<Room> rooms = new List<Room>();
     static readonly List<Action> pending = new List<Action>();
-    static int nextPlayerId = 1;
     static Pump pump;
 
     class Pump : MonoBehaviour
@@ -230,7 +231,7 @@ public static class PhotonServer
 
     internal static void Enter(Room joined)
     {
-        PhotonNetwork.player.ID = nextPlayerId++;
+        PhotonNetwork.player.ID = ++joined.lastActor;
         joined.players.Add(PhotonNetwork.player);
         PhotonNetwork.room = joined;
         PhotonNetwork.masterClient = joined.players[0];
@@ -253,7 +254,7 @@ public static class PhotonServer
     public static PhotonPlayer OpenRoom(string nickName, byte maxPlayers)
     {
         Room waiting = new Room { Name = nickName + "'s room", MaxPlayers = maxPlayers };
-        PhotonPlayer other = new PhotonPlayer { ID = nextPlayerId++, NickName = nickName };
+        PhotonPlayer other = new PhotonPlayer { ID = ++waiting.lastActor, NickName = nickName };
         waiting.players.Add(other);
         rooms.Add(waiting);
         return other;
@@ -262,7 +263,7 @@ public static class PhotonServer
     /// <summary>Another player joins this client's room.</summary>
     public static PhotonPlayer Join(string nickName)
     {
-        PhotonPlayer other = new PhotonPlayer { ID = nextPlayerId++, NickName = nickName };
+        PhotonPlayer other = new PhotonPlayer { ID = ++PhotonNetwork.room.lastActor, NickName = nickName };
         PhotonNetwork.room.players.Add(other);
         Engine.SendToAll("OnPhotonPlayerConnected", other);
         return other;

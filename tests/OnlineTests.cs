@@ -1,0 +1,142 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 17: the online race over Photon, and the rules it rests on.</summary>
+public class OnlineTests
+{
+    /// <summary>From the menus into the online scene in the free mode, with the name and vehicle stored.</summary>
+    static CarRacePhotonManager Online(string name = "Alice", int vehicle = 1, params string[] before)
+    {
+        World.Fresh();
+        if (name != null) PlayerPrefs.SetString("Name", name);
+        PlayerPrefs.SetInt("currentVehicle", vehicle);
+        UserPrefs.modesUnlockArray[1] = true;
+        World.Open();
+        World.Play(before);
+        World.IntoRace("FreeModeClicked");
+        return World.Get<CarRacePhotonManager>("PhotonManager");
+    }
+
+    [Fact]
+    public void FirstOnlineRaceStoresTheNameCreatesARoomHoldsTheCarForTheIntroAndIsWonAtTheFinish()
+    {
+        CarRacePhotonManager manager = Online(null);
+        Assert.Equal("Classic Runner Photon MultiPlayer", Engine.currentScene);
+        Assert.True(manager.playerName.gameObject.activeSelf);
+        Assert.False(PhotonNetwork.inRoom);
+
+        World.Play("press CarRacePhotonManager.SetPlayerName Alice", "wait 0.1");
+        Assert.Equal("Alice", PlayerPrefs.GetString("Name"));
+        Assert.Equal("Alice", PhotonNetwork.playerName);
+        Assert.True(PhotonNetwork.isMasterClient);
+        Assert.Equal(2, PhotonNetwork.room.MaxPlayers);
+        Assert.Single(manager.tracks, t => t.activeSelf);
+
+        World.Play("wait 9");
+        CarMoveMulti car = World.Get<CarMoveMulti>("Car1");
+        Assert.Equal(car.transform, World.Get<ZCameraFollow>("Main Camera").Target);
+        Assert.True(manager.animCam.activeSelf);
+        World.Play("wait 3");
+        Assert.False(car.canControl);
+        Assert.Equal(0f, car.transform.position.z);
+        World.Play("wait 1");
+        Assert.True(car.canControl);
+        Assert.True(car.transform.position.z > 0);
+        Assert.Single(Object.FindObjectsOfType<AICarMove>());
+
+        World.Play("trigger Car1 FinishLine");
+        Assert.True(car.isWinner);
+        Assert.Equal(GameManager.GameState.LEVELCOMPLETE, World.State);
+        Assert.True(World.Get<LevelCompleteMenuLocalize>("LevelComplete").YouWonImage.activeSelf);
+        Assert.False(PhotonNetwork.inRoom);
+    }
+
+    [Fact]
+    public void AnAIFillerReachingTheFinishFirstLosesTheRaceAndDisconnects()
+    {
+        Online();
+        World.Play("wait 10", "trigger AIRacer FinishLine");
+        Assert.Equal(GameManager.GameState.CRASHED, World.State);
+        Assert.True(World.Get<LevelCrashMenuLocalize>("LevelCrashMenuNew").youLooseImage.activeSelf);
+        Assert.Equal(ConnectionState.Disconnected, PhotonNetwork.connectionState);
+    }
+
+    // Seat filling: one countdown after the master joins, every seat no human holds gets an AI car.
+
+    [Theory]
+    [InlineData(false, 1)]
+    [InlineData(true, 0)]
+    public void EmptySeatsGetAIFillersOneCountdownAfterJoining(bool bobJoins, int fillers)
+    {
+        Online();
+        if (bobJoins) World.Play("join Bob");
+        World.Play("wait 10");
+        Assert.Equal(fillers, Object.FindObjectsOfType<AICarMove>().Length);
+        Assert.Equal(2, CarRacePhotonManager.numberOfCarsInRoom);
+    }
+
+    // Countdown end: the stored vehicle is spawned at the spawn point of this player's number, and the
+    // room is hidden from random joins.
+
+    [Theory]
+    [InlineData(false, -2f)]
+    [InlineData(true, 2f)]
+    public void CountdownEndSpawnsTheStoredCarAtThePlayersSpawnPointAndHidesTheRoom(bool carolWaits, float x)
+    {
+        CarRacePhotonManager manager = Online("Alice", 3, carolWaits ? new[] { "room Carol" } : new string[0]);
+        Assert.True(PhotonNetwork.room.IsVisible);
+        Assert.Equal(!carolWaits, PhotonNetwork.isMasterClient);
+        World.Play("wait 6");
+        Assert.Equal(x, World.Get<CarMoveMulti>("Car3").transform.position.x);
+        Assert.False(PhotonNetwork.room.IsVisible);
+        Assert.False(manager.timerText.gameObject.activeSelf);
+        Assert.True(manager.backBtn.activeSelf);
+
+        World.Play("press CarRacePhotonManager.Dissconnect");
+        Assert.Equal("MenusScene", Engine.currentScene);
+        Assert.Equal(GameManager.GameState.MAINMENU, World.State);
+        Assert.False(PhotonNetwork.inRoom);
+    }
+
+    // Game-over count: each player who leaves takes one car off; at one car or none the race is over.
+
+    [Theory]
+    [InlineData(2, GameManager.GameState.LEVELCOMPLETE, false)]
+    [InlineData(3, GameManager.GameState.GAMEPLAY, true)]
+    public void APlayerLeavingEndsTheRaceWhenOneCarIsLeft(int cars, GameManager.GameState state, bool inRoom)
+    {
+        Online();
+        World.Play("join Bob", "wait 10");
+        CarRacePhotonManager.numberOfCarsInRoom = cars;
+        World.Play("leave Bob");
+        Assert.Equal(cars - 1, CarRacePhotonManager.numberOfCarsInRoom);
+        Assert.Equal(state, World.State);
+        Assert.Equal(inRoom, PhotonNetwork.inRoom);
+    }
+
+    [Fact]
+    public void APausingMasterHandsTheMasterRoleToTheNextPlayer()
+    {
+        Online();
+        World.Play("join Bob", "pause");
+        Assert.Equal("Bob", PhotonNetwork.masterClient.NickName);
+        Assert.Contains("  log: Bob", World.Log);
+    }
+
+    // Network sync: a remote car is eased a step toward its extrapolated pose while within 15 units of the
+    // received one, and snapped to the received pose beyond that.
+
+    [Fact]
+    public void ARemoteCarIsEasedTowardItsExtrapolatedPoseWithin15UnitsAndSnappedBeyond()
+    {
+        Online();
+        World.Play("join Bob", "spawn Bob PhotonVehicles/Car2", "update Car2 20 0.5 2 1 10 20");
+        Transform car = World.Get<Transform>("Car2");
+        // One step of 0.1 (deltaTime * 5) toward 10 + 20 * 0.02.
+        Assert.Equal(1.04f, car.position.z, 3);
+        Assert.Equal(0.5f, car.GetComponent<CarMoveMulti>().horizontalMovement);
+
+        World.Play("update Car2 20 0 2 1 60 20");
+        Assert.Equal(new Vector3(2, 1, 60), car.position);
+    }
+}
