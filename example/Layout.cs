@@ -323,7 +323,7 @@ public static class Layout
         {
             PauseMenuEventListnerNew ngui = Wire(pause.gameObject.AddComponent<PauseMenuEventListnerNew>());
             foreach (GameObject button in new[] { ngui.soundBtn, ngui.touchControl, ngui.steerControl, ngui.tiltControl })
-                Obj("Icon", button).AddComponent<UISprite>();
+                Obj(button.name + "Icon", button).AddComponent<UISprite>();
         });
         Popup<LevelBuyCoinListener>(sub + "LevelBuyCoin", buy => buy.gameObject.tag = "LevelBuyCoin");
         Popup<IAPResultHandler>(sub + "IAP_Result");

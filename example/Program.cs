@@ -13,6 +13,7 @@
 //   state NAME                  the game opens a screen: GameManager.ChangeState(GameState.NAME)
 //   video                       the ad network fills a rewarded video
 //   show OBJECT [MEMBER ...]    print an object's position, or members (Component.field or .property)
+//   prefs NAME ...              print stored settings and progress (UserPrefs fields)
 //   pause | resume              the app goes to the background and back (OnApplicationPause)
 //   room NICK                   another player opens a two-seat room and waits (Photon)
 //   join NICK | leave NICK      another player joins or leaves this room (Photon)
@@ -65,6 +66,9 @@ public static class Program
             case "state": Engine.Step(() => SingeltonBase<GameManager>.Instance.ChangeState((GameManager.GameState)Enum.Parse(typeof(GameManager.GameState), w[1]))); break;
             case "video": TapdaqManager.Instance.LoadRewardedVideo(); Console.WriteLine("  host: a rewarded video is loaded"); break;
             case "show": Show(Find(w[1]), w.Skip(2)); break;
+            case "prefs":
+                Console.WriteLine("  prefs: " + string.Join(", ", w.Skip(1).Select(n => n + "=" + Format(typeof(UserPrefs).GetField(n)?.GetValue(null) ?? typeof(UserPrefs).GetProperty(n).GetValue(null)))));
+                break;
             case "pause": Engine.Step(() => Engine.SendToAll("OnApplicationPause", true)); break;
             case "resume": Engine.Step(() => Engine.SendToAll("OnApplicationPause", false)); break;
             case "room": others[w[1]] = PhotonServer.OpenRoom(w[1], 2); break;
@@ -101,6 +105,8 @@ public static class Program
         object[] args = m.GetParameters().Length == 0 ? null : new object[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
         Engine.Step(() => m.Invoke(holder, args));
     }
+
+    static string Format(object value) { return value is Array a ? string.Join(" ", a.Cast<object>()) : value + ""; }
 
     static void Show(GameObject go, IEnumerable<string> members)
     {
