@@ -69,7 +69,6 @@ public class PhotonStream
     }
 
     public bool isWriting { get; private set; }
-    public bool isReading { get { return !isWriting; } }
     public object[] ToArray() { return values.ToArray(); }
     public void SendNext(object value) { values.Add(value); }
     public object ReceiveNext() { return values[next++]; }

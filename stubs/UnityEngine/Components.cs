@@ -23,8 +23,6 @@ namespace UnityEngine
             else velocity += (mode == ForceMode.Force ? force / mass : force) * Time.fixedDeltaTime;
         }
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-
         public void AddTorque(Vector3 torque) { angularVelocity += torque / mass * Time.fixedDeltaTime; }
 
         internal void Step(float dt)
@@ -72,7 +70,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool mute, playOnAwake;
+        public bool mute;
         /// <summary>The last clip played once through PlayOneShot.</summary>
         public AudioClip lastOneShot;
         public bool isPlaying { get; private set; }
