@@ -79,7 +79,6 @@ namespace UnityEngine
             Time.deltaTime = frameTime * Time.timeScale;
             Time.unscaledDeltaTime = frameTime;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += frameTime;
             Time.frameCount++;
             RunStarts();
             if (Time.timeScale > 0)
@@ -117,7 +116,7 @@ namespace UnityEngine
             coroutines.Clear();
             keysDown.Clear();
             pendingScene = null;
-            Time.time = Time.unscaledTime = 0;
+            Time.time = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
             AudioListener.volume = 1;
@@ -285,7 +284,7 @@ namespace UnityEngine
                 bool ready;
                 if (c.wait is WaitForEndOfFrame) ready = endOfFrame;
                 else if (endOfFrame) ready = false;
-                else if (c.wait is WaitForSeconds) ready = Time.frameCount > c.frame && Time.time >= c.until - 1e-5f && Time.timeScale > 0;
+                else if (c.wait is WaitForSeconds) ready = Time.frameCount > c.frame && Time.time >= c.until - 1e-5f;
                 else if (c.wait is AsyncOperation op) ready = op.isDone;
                 else if (c.wait is Coroutine other) ready = other.done;
                 else ready = Time.frameCount > c.frame;
@@ -468,7 +467,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time, deltaTime, unscaledTime, unscaledDeltaTime, timeScale = 1f, fixedDeltaTime = 0.02f;
+        public static float time, deltaTime, unscaledDeltaTime, timeScale = 1f, fixedDeltaTime = 0.02f;
         public static int frameCount;
     }
 
