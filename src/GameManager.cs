@@ -332,11 +332,14 @@ public class GameManager : SingeltonBase<GameManager> {
                 //Log Analytics
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("RewardedVideos:Failed");
 
-                // Avoid Level failed on Revival failed.
-                if (currentGameState == GameState.REVIVE)
+                // A failed revive video fails the level, and the level-failed screen stays open.
+                bool revive = currentGameState == GameState.REVIVE;
+                if (revive)
                     FindObjectOfType<GamePlayHandler>().levelsManagerScript.levelFailed();
 
                 Instantiate(Resources.Load("MenusNew/SubMenusNew/NoVideoAvailable"));
+                if (revive)
+                    return;
                 break;
             case TapDaqRewardedAdsStatus.FINISHED:
                 //Log Analytics

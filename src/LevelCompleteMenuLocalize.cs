@@ -59,9 +59,12 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
         if (AdsManager.Instance.isRewardedVideoLoaded())
         {
         }
+        // Reopened after the double-reward video, the screen pays, logs and unlocks nothing again.
+        bool reopened = GameManager.Instance.GetPreviousGameState() == GameManager.GameState.DOUBLEREWARD;
 
         if (UserPrefs.isMultiplayerMode)
         {
+            if (!reopened)
             GAManager.Instance.LogDesignEvent("MultiplayerMode:LevelComplete");
             YouWonImage.SetActive(true);
             completedImage.SetActive(false);
@@ -70,7 +73,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
             nextBtn.SetActive(false);
             homebtn3.SetActive(true);
         }
-        else
+        else if (!reopened)
         {
             GAManager.Instance.LogDesignEvent("CareerMode:LevelCompletedLevelNumber:" + UserPrefs.currentLevel);
             GAManager.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete, "LevelComplete", "CareerMode", "LevelNumber" + UserPrefs.currentLevel, 0);
@@ -78,11 +81,12 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
 
         SubMenusManager.Instance.DisableHud();
         AdsManager.Instance.ShowOverAll();
+        // The distance shown is level time times 500, so a LevelTime of 60 shows "30000 KM".
+        distanceCovered.text = (RocketGameplayManager.Instance.levelsManagerScript.currentLevel.LevelTime * 500f) +" KM";
+        if (reopened) return;
         // The reward is 400 plus 10 per level, so level 7 pays 470. CoinsCounter repeats this
         // formula to animate it, so the two must change together.
         UserPrefs.totalCoins = UserPrefs.totalCoins + 400 + UserPrefs.currentLevel * 10;
-        // The distance shown is level time times 500, so a LevelTime of 60 shows "30000 KM".
-        distanceCovered.text = (RocketGameplayManager.Instance.levelsManagerScript.currentLevel.LevelTime * 500f) +" KM";
         UserPrefs.Save();
         GameManager.Instance.AddCoins(UserPrefs.CoinsToAdd);
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Rating prompt. Yes opens the rating dialog and No returns to the previous screen.
+/// Rating prompt. Yes and No both return to the previous screen.
 /// </summary>
 public class LevelEnjoyMenuEventListner : MonoBehaviour
 {
@@ -25,8 +25,9 @@ public class LevelEnjoyMenuEventListner : MonoBehaviour
 	
     public void onClickYes()
     {
-        //should lead user to rate us scene and temporarily stay here...further options are inside rating dailog as this is necessary
-        GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.RATEUS);
+        // Answering Yes is remembered in UserPrefs.isRatesUS, and the level-complete screen follows, as on No.
+        UserPrefs.isRatesUS = true;
+        GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState());
     }
 
     public void onClickNo()

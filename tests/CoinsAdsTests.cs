@@ -137,14 +137,17 @@ public class CoinsAdsTests
     {
         World.Start();
         World.IntoRace();
-        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd");
-        int coins = UserPrefs.totalCoins;
-        World.Play("press LevelCompleteMenuLocalize.rewardedVideoDoubleCoins");
-        Assert.Equal(coins, UserPrefs.totalCoins);
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd", "wait 0.1");
+        Assert.Equal(410, UserPrefs.totalCoins);
+        World.Play("press LevelCompleteMenuLocalize.rewardedVideoDoubleCoins", "wait 0.1");
+        Assert.Equal(410, UserPrefs.totalCoins);
         Assert.Contains("design RewardedVideos:Failed", GameAnalytics.events);
-        World.Play("video", "press LevelCompleteMenuLocalize.rewardedVideoDoubleCoins");
+        World.Play("video", "press LevelCompleteMenuLocalize.rewardedVideoDoubleCoins", "wait 0.1");
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, World.State);
-        Assert.True(UserPrefs.totalCoins >= coins + 410);
+        Assert.NotNull(Object.FindObjectOfType<LevelCompleteMenuLocalize>());
+        Assert.Equal(820, UserPrefs.totalCoins);
+        Assert.Equal(2, UserPrefs.unlockLevelsArrays[0]);
+        Assert.Single(GameAnalytics.events, e => e == "design CareerMode:LevelCompletedLevelNumber:1");
     }
 
     [Fact]
@@ -152,15 +155,19 @@ public class CoinsAdsTests
     {
         World.Start();
         World.IntoRace();
-        World.Play("press HUDMenuEventListner.togglePlay", "video", "contact PlayerCar Obstacle");
-        // The video offered at the crash is gone by the time the player asks for it.
-        TapdaqManager.Instance.ShowRewardedVideo(watched => { });
-        World.Play("press LevelCrashMenuLocalize.btnRevive");
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar Obstacle", "wait 0.1");
+        World.Play("press LevelCrashMenuLocalize.btnRevive", "wait 0.1");
         Assert.Contains("design RewardedVideos:Failed", GameAnalytics.events);
         SoundManager sound = Object.FindObjectOfType<SoundManager>();
         Assert.Same(sound.levelFailSound, sound.gamePlayEffectsSource.lastOneShot);
         Assert.False(World.Get<CarMove>("PlayerCar").isCarAlive);
+        Assert.Equal(GameManager.GameState.GAMEOVER, World.State);
+        Assert.NotNull(Program.Find("GameOverMenu(Clone)"));
+        Assert.Null(Engine.Find("ReviveMenu(Clone)"));
         Assert.NotNull(Program.Find("NoVideoAvailable(Clone)"));
+        World.Play("press LevelCrashMenuLocalize.bttnContinue", "wait 0.1");
+        Assert.Equal(GameManager.GameState.MAINMENU, World.State);
+        Assert.Equal("MenusScene", Engine.currentScene);
     }
 
     [Fact]

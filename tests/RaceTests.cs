@@ -182,8 +182,10 @@ public class RaceTests
         Assert.True(UserPrefs.modesUnlockArray[1]);
     }
 
-    [Fact]
-    public void TheThirdFinishedLevelAsksForARatingAndNoGoesOnToTheLevelComplete()
+    [Theory]
+    [InlineData("onClickNo")]
+    [InlineData("onClickYes")]
+    public void TheThirdFinishedLevelAsksForARatingAndEitherAnswerGoesOnToTheLevelComplete(string answer)
     {
         Race();
         Finish();
@@ -194,9 +196,10 @@ public class RaceTests
         Assert.NotNull(Object.FindObjectOfType<LevelEnjoyMenuEventListner>());
         Assert.Null(Object.FindObjectOfType<LevelCompleteMenuLocalize>());
         int coins = UserPrefs.totalCoins;
-        World.Play("press LevelEnjoyMenuEventListner.onClickNo");
-        Assert.True(UserPrefs.RateUsNeverClicked);
+        World.Play("press LevelEnjoyMenuEventListner." + answer, "wait 0.1");
+        Assert.True(answer == "onClickNo" ? UserPrefs.RateUsNeverClicked : UserPrefs.isRatesUS);
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, World.State);
+        Assert.NotNull(Object.FindObjectOfType<LevelCompleteMenuLocalize>());
         Assert.Equal(coins + 430, UserPrefs.totalCoins);
         Next();
         Finish();
