@@ -183,6 +183,11 @@ public class GameManager : SingeltonBase<GameManager> {
 
     public void AddCoins(string package)
     {
+        AddCoins(GetPackageCoins(package));
+    }
+
+    int GetPackageCoins(string package)
+    {
         int coins = 0;
 
         if (package == "com.brilaro.driving.academy.reloaded.300000coins")
@@ -205,10 +210,7 @@ public class GameManager : SingeltonBase<GameManager> {
         {
             coins = 5000;
         }
-
-        UserPrefs.totalCoins += coins;
-        UserPrefs.coinsCollected += coins;
-        UserPrefs.Save();
+        return coins;
     }
 
     //Subtracts coins from user.
@@ -239,10 +241,10 @@ public class GameManager : SingeltonBase<GameManager> {
                 AddCoins(package);
 
                 // Log Revenue
-                SingeltonBase<GAManager>.Instance.LogBusinessEvent((int)(GetProPackagePrices(package) * 100), "CoinsPack", package, InApp_purchaseData, InApp_signature);
+                SingeltonBase<GAManager>.Instance.LogBusinessEvent(Mathf.RoundToInt(GetProPackagePrices(package) * 100), "CoinsPack", package, InApp_purchaseData, InApp_signature);
 
                 //Intantiate IAP_Result prefab
-                ((GameObject)Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result"))).GetComponent<IAPResultHandler>().SetText("Successfully added " + GetProPackagePrices(package) + " coins.");
+                ((GameObject)Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result"))).GetComponent<IAPResultHandler>().SetText("Successfully added " + GetPackageCoins(package) + " coins.");
             }
             else
             {
@@ -251,7 +253,7 @@ public class GameManager : SingeltonBase<GameManager> {
         }
         else
         {
-            ((GameObject)Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result"))).GetComponent<IAPResultHandler>().SetText("Unable to buy " + GetProPackagePrices(package) + " coins.");
+            ((GameObject)Instantiate(Resources.Load("MenusNew/SubMenusNew/IAP_Result"))).GetComponent<IAPResultHandler>().SetText("Unable to buy " + GetPackageCoins(package) + " coins.");
         }
     }
 

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>Jobs 12-15: coins and the store, ads and rewarded videos, cross-promotion, analytics.</summary>
 public class CoinsAdsTests
 {
-    const string Pack = "com.brilaro.driving.academy.reloaded.20000coins";
+    const string Pack = "com.brilaro.driving.academy.reloaded.50000coins";
 
     static GameManager Game { get { return SingeltonBase<GameManager>.Instance; } }
 
@@ -67,16 +67,18 @@ public class CoinsAdsTests
         World.Play("press IAPResultHandler.OnClickCross");
         Assert.Null(Object.FindObjectOfType<IAPResultHandler>());
 
-        Game.PurchaseProductResult(Pack, false, false, "data", "sig", null);
+        Game.PurchaseProductResult("com.brilaro.driving.academy.reloaded.5000coins", false, false, "data", "sig", null);
         Engine.Step();
-        Assert.Equal("Unable to buy 1.99 coins.", Object.FindObjectOfType<IAPResultHandler>().msg.text);
+        Assert.Equal("Unable to buy 5000 coins.", Object.FindObjectOfType<IAPResultHandler>().msg.text);
         Assert.False(UserPrefs.isIgnoreAds);
+        World.Play("press IAPResultHandler.OnClickCross");
 
         Game.PurchaseProductResult(Pack, true, false, "data", "sig", null);
         Engine.Step();
-        Assert.Equal(20000, UserPrefs.totalCoins);
+        Assert.Equal(50000, UserPrefs.totalCoins);
         Assert.True(UserPrefs.isIgnoreAds);
-        Assert.Contains("business 199 USD CoinsPack:" + Pack + " cart Store", GameAnalytics.events);
+        Assert.Equal("Successfully added 50000 coins.", Object.FindObjectOfType<IAPResultHandler>().msg.text);
+        Assert.Contains("business 499 USD CoinsPack:" + Pack + " cart Store", GameAnalytics.events);
         World.Play("press MainMenuEventListner.ShowShopMenu");
         Assert.False(World.Get<Transform>("addMessage").gameObject.activeSelf);
     }
