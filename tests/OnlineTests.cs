@@ -51,12 +51,17 @@ public class OnlineTests
         Assert.False(PhotonNetwork.inRoom);
     }
 
-    [Fact]
-    public void AnAIFillerReachingTheFinishFirstLosesTheRaceAndDisconnects()
+    [Theory]
+    [InlineData(false, "AIRacer")]
+    [InlineData(true, "Car4")]
+    public void AnAIFillerOrAnotherPlayersCarReachingTheFinishFirstLosesTheRaceAndDisconnects(bool gusWaits, string first)
     {
-        Online();
-        World.Play("wait 10", "trigger AIRacer FinishLine");
+        Online("Alice", 1, gusWaits ? new[] { "room Gus" } : new string[0]);
+        World.Play("wait 10");
+        if (gusWaits) World.Play("spawn Gus PhotonVehicles/Car4", "update Car4 20 0 2 1 310 20");
+        World.Play("trigger " + first + " FinishLine", "wait 0.1");
         Assert.Equal(GameManager.GameState.CRASHED, World.State);
+        Assert.Equal(0, UserPrefs.totalCoins);
         Assert.True(World.Get<LevelCrashMenuLocalize>("LevelCrashMenuNew").youLooseImage.activeSelf);
         Assert.Equal(ConnectionState.Disconnected, PhotonNetwork.connectionState);
     }
