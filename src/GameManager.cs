@@ -151,6 +151,14 @@ public class GameManager : SingeltonBase<GameManager> {
             {
                 CPFallBack = false;
             }
+            // Once a race, at the race's end, the full-screen promotion comes first; the end state waits
+            // for its answer.
+            if (!CPShown && currentGameState == GameState.GAMEPLAY)
+            {
+                beforeCPStateSound = soundState;
+                ChangeStateToCP(gameState);
+                returnState = true;
+            }
         }
 
         if (!returnState)
@@ -162,6 +170,11 @@ public class GameManager : SingeltonBase<GameManager> {
 
     void ChangeStateToCP(GameState state)
     {
+        beforeCPState = state;
+        SetGameState(GameState.CPCategory);
+        Time.timeScale = 0;
+        TapdaqListener listener = SingeltonBase<TapdaqListener>.Instance;
+        listener.ShowCrosspromotionAd(listener.CrossPromotionImage, AdTypes.CPCategory, AdSizes.Large);
     }
 
     public void SwitchBackToBeforeCPState()

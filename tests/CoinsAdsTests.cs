@@ -139,7 +139,7 @@ public class CoinsAdsTests
     {
         World.Start();
         World.IntoRace();
-        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd", "wait 0.1");
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd", "press TapdaqListener.ClickCategoryNotNow", "wait 0.1");
         Assert.Equal(410, UserPrefs.totalCoins);
         World.Play("press LevelCompleteMenuLocalize.rewardedVideoDoubleCoins", "wait 0.1");
         Assert.Equal(410, UserPrefs.totalCoins);
@@ -157,7 +157,7 @@ public class CoinsAdsTests
     {
         World.Start();
         World.IntoRace();
-        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar Obstacle", "wait 0.1");
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar Obstacle", "press TapdaqListener.ClickCategoryNotNow", "wait 0.1");
         World.Play("press LevelCrashMenuLocalize.btnRevive", "wait 0.1");
         Assert.Contains("design RewardedVideos:Failed", GameAnalytics.events);
         SoundManager sound = Object.FindObjectOfType<SoundManager>();
@@ -173,23 +173,42 @@ public class CoinsAdsTests
     }
 
     [Fact]
-    public void CrossPromotionShowsAtTheLevelEndAndClicksReportByLevel()
+    public void CrossPromotionShowsOnceARaceAtItsEndAndClicksReportByLevel()
     {
         World.Start();
         World.IntoRace();
-        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd");
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd", "wait 0.1");
+        Assert.Equal(GameManager.GameState.CPCategory, World.State);
+        Assert.True(World.Get<Transform>("CrosspromotionContainer").gameObject.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(0, UserPrefs.totalCoins);
+        World.Play("press TapdaqListener.ClickCategoryNotNow", "wait 0.1");
+        Assert.Contains("  log: ad: cross-promotion Cancel CPCategory", World.Log);
+        Assert.False(World.Get<Transform>("CrosspromotionContainer").gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(GameManager.GameState.LEVELCOMPLETE, World.State);
+        Assert.NotNull(Object.FindObjectOfType<LevelCompleteMenuLocalize>());
+        Assert.Equal(410, UserPrefs.totalCoins);
+
+        // The level-complete screen's own small promotion.
         Assert.True(World.Get<Transform>("CrosspromotionContainerLevelEnd").gameObject.activeSelf);
         Assert.NotNull(World.Get<UnityEngine.UI.Image>("CrossPromotionImageLevelEnd").sprite);
         World.Play("press TapdaqListener.ClickOverAll", "press TapdaqListener.HideOverAllCP");
-        Assert.Contains("  log: ad: cross-promotion GetItNow CPCategory", World.Log);
+        Assert.Single(World.Log, l => l == "  log: ad: cross-promotion GetItNow CPCategory");
         Assert.False(World.Get<Transform>("CrosspromotionContainerLevelEnd").gameObject.activeSelf);
-        World.Play("press TapdaqListener.ClickCategory", "press TapdaqListener.ClickCategoryNotNow");
-        Assert.Contains("  log: ad: cross-promotion GetItNow CPOverAll", World.Log);
-        Assert.Contains("  log: ad: cross-promotion Cancel CPCategory", World.Log);
-        UserPrefs.currentLevel = 2;
-        World.Play("press TapdaqListener.ClickCategoryNotNow");
-        Assert.Contains("  log: ad: cross-promotion Cancel CPOverAll", World.Log);
+
+        // Level 2: a crash shows it again and "get it now" leads to the failed screen; the revived
+        // car's finish, a second end in the same race, shows none.
+        World.Play("press LevelCompleteMenuLocalize.bttnContinueClicked", "wait 3.5", "press HUDMenuEventListner.togglePlay", "wait 1", "contact PlayerCar Obstacle");
+        Assert.Equal(GameManager.GameState.CPCategory, World.State);
+        World.Play("press TapdaqListener.ClickCategory", "wait 0.1");
+        Assert.Equal(2, World.Log.Count(l => l == "  log: ad: cross-promotion GetItNow CPCategory"));
+        Assert.Equal(GameManager.GameState.GAMEOVER, World.State);
+        Assert.NotNull(Program.Find("GameOverMenu(Clone)"));
+        World.Play("video", "press LevelCrashMenuLocalize.btnRevive", "wait 0.1", "contact PlayerCar LevelEnd", "wait 0.1");
+        Assert.Equal(GameManager.GameState.LEVELCOMPLETE, World.State);
         Assert.False(World.Get<Transform>("CrosspromotionContainer").gameObject.activeSelf);
+        Assert.Equal(410 + 420, UserPrefs.totalCoins);
     }
 
     [Fact]
@@ -197,7 +216,7 @@ public class CoinsAdsTests
     {
         World.Start();
         World.IntoRace();
-        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar Obstacle");
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar Obstacle", "press TapdaqListener.ClickCategoryNotNow");
         Assert.Contains("design MainMenu:Play", GameAnalytics.events);
         Assert.Contains("progression Start LevelStart:CareerMode:LevelNumber1", GameAnalytics.events);
         Assert.Contains("progression Fail LevelFail:CareerMode:LevelNumber1 score 0", GameAnalytics.events);

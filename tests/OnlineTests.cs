@@ -44,7 +44,7 @@ public class OnlineTests
         Assert.True(car.transform.position.z > 0);
         Assert.Single(Object.FindObjectsOfType<AICarMove>());
 
-        World.Play("trigger Car1 FinishLine");
+        World.Play("trigger Car1 FinishLine", "press TapdaqListener.ClickCategoryNotNow");
         Assert.True(car.isWinner);
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, World.State);
         Assert.True(World.Get<LevelCompleteMenuLocalize>("LevelComplete").YouWonImage.activeSelf);

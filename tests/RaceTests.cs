@@ -106,7 +106,7 @@ public class RaceTests
     public void CrashWithoutAVideoFailsTheLevelAndHomeAndRetryLeaveIt()
     {
         Race();
-        World.Play("contact PlayerCar Obstacle");
+        World.Play("contact PlayerCar Obstacle", "press TapdaqListener.ClickCategoryNotNow");
         Assert.Equal(GameManager.GameState.GAMEOVER, World.State);
         Assert.False(Player.isCarAlive);
         Assert.False(Player.GetComponentInChildren<MeshRenderer>().enabled);
@@ -114,7 +114,7 @@ public class RaceTests
         World.Play("press LevelCrashMenuLocalize.bttnRetry", "wait 3.5");
         Assert.Equal(GameManager.GameState.GAMEPLAY, World.State);
         Assert.True(Player.GetComponentInChildren<MeshRenderer>().enabled);
-        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar Obstacle", "press LevelCrashMenuLocalize.bttnContinue");
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar Obstacle", "press TapdaqListener.ClickCategoryNotNow", "press LevelCrashMenuLocalize.bttnContinue");
         Assert.Equal("MenusScene", Engine.currentScene);
         Assert.Equal(GameManager.GameState.MAINMENU, World.State);
     }
@@ -140,7 +140,7 @@ public class RaceTests
 
     static void Finish()
     {
-        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd");
+        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd", "press TapdaqListener.ClickCategoryNotNow");
     }
 
     static void Next()
@@ -152,7 +152,7 @@ public class RaceTests
     public void FinishingPaysTheRewardUnlocksTheNextLevelAndCountsUpToTheButtons()
     {
         Race();
-        World.Play("contact PlayerCar LevelEnd");
+        World.Play("contact PlayerCar LevelEnd", "press TapdaqListener.ClickCategoryNotNow");
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, World.State);
         Assert.Equal(410, UserPrefs.totalCoins);
         Assert.Equal(2, UserPrefs.unlockLevelsArrays[0]);
