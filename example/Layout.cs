@@ -93,7 +93,7 @@ public static class Layout
         m.AddComponent<SubMenusManager>();
         m.AddComponent<AdsManager>();
         m.AddComponent<GAManager>();
-        m.AddComponent<AudioSource>();
+        m.AddComponent<AudioSource>().mute = true; // the music starts muted; SoundManager unmutes it for isMusic
         Wire(m.AddComponent<SoundManager>()).isDualSound = true;
         m.GetComponent<SoundManager>().menuBGSound.name = "menu";
         m.GetComponent<SoundManager>().gamePlayBGSound.name = "gameplay";

@@ -33,6 +33,12 @@ public static class UserPrefs
 
 	public static bool isMultiplayerMode { get { return currentEpisode != 1; } }
 
+	/// <summary>The saved values are loaded on first use, before the first screen reads them.</summary>
+	static UserPrefs()
+	{
+		Load();
+	}
+
 	public static void Load()
 	{
 		Keep(false);

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,5 +17,26 @@ public class StartTests
         Assert.False(World.Get<Transform>("VehicleSelection").gameObject.activeSelf);
         Assert.Equal("menu", Object.FindObjectOfType<SoundManager>().GetComponent<AudioSource>().clip.name);
         Assert.Contains("design GameLaunch:Splash", GameAnalyticsSDK.GameAnalytics.events);
+    }
+
+    [Fact]
+    public void AGameSavedInOneRunIsOnTheFirstScreenOfTheNext()
+    {
+        string file = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".prefs");
+        try
+        {
+            string first = World.RunExample(file, "state FREECOINS", "video", "press AdsManager.ShowRewardedVideo", "wait 0.1",
+                "state EPISODELOCKED", "video", "press AdsManager.ShowRewardedVideo", "wait 0.1",
+                "press MainMenuEventListner.ShowSettings", "press LevelSettingsMenuEventListner.ToggleMusic");
+            Assert.Contains("design GameLaunch:Splash", first);
+            string second = World.RunExample(file, "show Menus MainMenuEventListner.coinsLabel.text MainMenuEventListner.FreelockSprite.activeSelf");
+            Assert.Equal("= MenusScene | MAINMENU | coins 500 | popup - | music menu muted", second.Split('\n').First(l => l.StartsWith("= ")));
+            Assert.Contains("MainMenuEventListner.coinsLabel.text=500, MainMenuEventListner.FreelockSprite.activeSelf=False", second);
+            Assert.DoesNotContain("GameLaunch:Splash", second);
+        }
+        finally
+        {
+            File.Delete(file);
+        }
     }
 }

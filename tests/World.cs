@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using GameAnalyticsSDK;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,6 +31,7 @@ public static class World
     /// <summary>A new install: nothing stored, nothing in the scene.</summary>
     public static void Fresh()
     {
+        PlayerPrefs.path = null;
         if (!registered)
         {
             Layout.RegisterAll();
@@ -59,6 +63,25 @@ public static class World
     {
         Dictionary<object, object> copies = new Dictionary<object, object>();
         return values.ToDictionary(v => v.Key, v => v.Value is Array a ? (copies.TryGetValue(a, out object c) ? c : copies[a] = a.Clone()) : v.Value);
+    }
+
+    /// <summary>Starts the example host as a new process with its saved game in prefsFile, plays the input lines and returns what it printed.</summary>
+    public static string RunExample(string prefsFile, params string[] lines)
+    {
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true
+        };
+        start.Environment["PLAYERPREFS_FILE"] = prefsFile;
+        using (Process host = Process.Start(start))
+        {
+            host.StandardInput.Write(string.Join("\n", lines) + "\n");
+            host.StandardInput.Close();
+            string output = host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
+            return output;
+        }
     }
 
     public static void Open(string scene = "MenusScene")

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
@@ -473,7 +474,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>The folder of the game's data; the host points it at a folder of its own.</summary>
+        /// <summary>The folder of the game's data: the working folder the host was started in.</summary>
         public static string dataPath = System.IO.Directory.GetCurrentDirectory();
 
         [Obsolete("Use SceneManager.LoadScene")]
@@ -494,18 +495,52 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1 }; }
     }
 
-    /// <summary>Kept in memory for the run, as the device's preferences would be.</summary>
+    /// <summary>
+    /// Kept in a file between runs, as Unity keeps them on disk: Save writes every key and the first read
+    /// loads the file. Its path comes from the PLAYERPREFS_FILE environment variable, else playerprefs.txt
+    /// in the working folder; null keeps the keys in memory only. Setting the path starts over from its file.
+    /// </summary>
     public static class PlayerPrefs
     {
-        internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public static void SetInt(string key, int value) { values[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static void SetString(string key, string value) { values[key] = value; }
-        public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
+        static string file = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.txt";
+        static Dictionary<string, object> values;
+
+        public static string path { get { return file; } set { file = value; values = null; } }
+
+        static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (values == null)
+                {
+                    values = new Dictionary<string, object>();
+                    if (file != null && System.IO.File.Exists(file))
+                    {
+                        foreach (string[] line in System.IO.File.ReadAllLines(file).Select(l => l.Split('\t')))
+                        {
+                            values[line[1]] = line[0] == "int" ? int.Parse(line[2], CultureInfo.InvariantCulture)
+                                : line[0] == "float" ? float.Parse(line[2], CultureInfo.InvariantCulture) : (object)Uri.UnescapeDataString(line[2]);
+                        }
+                    }
+                }
+                return values;
+            }
+        }
+
+        public static void SetInt(string key, int value) { Values[key] = value; }
+        public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
+        public static void SetFloat(string key, float value) { Values[key] = value; }
+        public static float GetFloat(string key, float defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
+        public static void SetString(string key, string value) { Values[key] = value; }
+        public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+        public static void DeleteAll() { values = new Dictionary<string, object>(); }
+
+        public static void Save()
+        {
+            if (file == null) return;
+            System.IO.File.WriteAllLines(file, Values.Select(v => (v.Value is int ? "int" : v.Value is float ? "float" : "string") + "\t" + v.Key + "\t"
+                + (v.Value is string s ? Uri.EscapeDataString(s) : ((IFormattable)v.Value).ToString(null, CultureInfo.InvariantCulture))));
+        }
     }
 
     public static class Debug
