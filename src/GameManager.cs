@@ -115,7 +115,7 @@ public class GameManager : SingeltonBase<GameManager> {
             gameLaunch = false;
             UserPrefs.Load();
         }
-        if (UserPrefs.currentLevelForRateUs % 3 == 0 && state == GameState.LEVELCOMPLETE && previousGameState != GameState.RATEUS && !UserPrefs.isRatesUS && !UserPrefs.RateUsNeverClicked)
+        if (UserPrefs.currentLevelForRateUs % 3 == 0 && state == GameState.LEVELCOMPLETE && previousGameState != GameState.RATEUS && previousGameState != GameState.DOUBLEREWARD && !UserPrefs.isRatesUS && !UserPrefs.RateUsNeverClicked)
         {
 
             SetGameState(GameState.RATEUS);

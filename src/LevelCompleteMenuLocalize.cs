@@ -65,7 +65,7 @@ public class LevelCompleteMenuLocalize : MonoBehaviour
         if (UserPrefs.isMultiplayerMode)
         {
             if (!reopened)
-            GAManager.Instance.LogDesignEvent("MultiplayerMode:LevelComplete");
+                GAManager.Instance.LogDesignEvent("MultiplayerMode:LevelComplete");
             YouWonImage.SetActive(true);
             completedImage.SetActive(false);
             homeBtn1.SetActive(false);

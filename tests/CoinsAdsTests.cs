@@ -135,21 +135,32 @@ public class CoinsAdsTests
     }
 
     [Fact]
-    public void DoubleRewardPaysTheLevelRewardAgainAfterItsVideo()
+    public void DoubleRewardPaysTheLevelRewardAgainAfterItsVideoAndLeavesTheRatingForTheNextFinish()
     {
         World.Start();
         World.IntoRace();
-        World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd", "press TapdaqListener.ClickCategoryNotNow", "wait 0.1");
-        Assert.Equal(410, UserPrefs.totalCoins);
+        string[] finish = { "press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd", "press TapdaqListener.ClickCategoryNotNow", "wait 0.1" };
+        World.Play(finish);
+        World.Play("press LevelCompleteMenuLocalize.bttnContinueClicked", "wait 3.5");
+        World.Play(finish);
+        Assert.Equal(830, UserPrefs.totalCoins);
         World.Play("press LevelCompleteMenuLocalize.rewardedVideoDoubleCoins", "wait 0.1");
-        Assert.Equal(410, UserPrefs.totalCoins);
+        Assert.Equal(830, UserPrefs.totalCoins);
         Assert.Contains("design RewardedVideos:Failed", GameAnalytics.events);
+        Assert.Equal(GameManager.GameState.LEVELCOMPLETE, World.State);
+        Assert.Null(Object.FindObjectOfType<LevelEnjoyMenuEventListner>());
         World.Play("video", "press LevelCompleteMenuLocalize.rewardedVideoDoubleCoins", "wait 0.1");
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, World.State);
         Assert.NotNull(Object.FindObjectOfType<LevelCompleteMenuLocalize>());
-        Assert.Equal(820, UserPrefs.totalCoins);
-        Assert.Equal(2, UserPrefs.unlockLevelsArrays[0]);
-        Assert.Single(GameAnalytics.events, e => e == "design CareerMode:LevelCompletedLevelNumber:1");
+        Assert.Null(Object.FindObjectOfType<LevelEnjoyMenuEventListner>());
+        Assert.Equal(1250, UserPrefs.totalCoins);
+        Assert.Equal(3, UserPrefs.unlockLevelsArrays[0]);
+        Assert.Single(GameAnalytics.events, e => e == "design CareerMode:LevelCompletedLevelNumber:2");
+        World.Play("press LevelCompleteMenuLocalize.bttnContinueClicked", "wait 3.5");
+        World.Play(finish);
+        Assert.NotNull(Object.FindObjectOfType<LevelEnjoyMenuEventListner>());
+        World.Play("press LevelEnjoyMenuEventListner.onClickNo", "wait 0.1");
+        Assert.Equal(1680, UserPrefs.totalCoins);
     }
 
     [Fact]
