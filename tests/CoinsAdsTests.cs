@@ -139,10 +139,9 @@ public class CoinsAdsTests
     {
         World.Start();
         World.IntoRace();
-        string[] finish = { "press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd", "press TapdaqListener.ClickCategoryNotNow", "wait 0.1" };
-        World.Play(finish);
-        World.Play("press LevelCompleteMenuLocalize.bttnContinueClicked", "wait 3.5");
-        World.Play(finish);
+        RaceTests.Finish();
+        RaceTests.Next();
+        RaceTests.Finish();
         Assert.Equal(830, UserPrefs.totalCoins);
         World.Play("press LevelCompleteMenuLocalize.rewardedVideoDoubleCoins", "wait 0.1");
         Assert.Equal(830, UserPrefs.totalCoins);
@@ -156,8 +155,8 @@ public class CoinsAdsTests
         Assert.Equal(1250, UserPrefs.totalCoins);
         Assert.Equal(3, UserPrefs.unlockLevelsArrays[0]);
         Assert.Single(GameAnalytics.events, e => e == "design CareerMode:LevelCompletedLevelNumber:2");
-        World.Play("press LevelCompleteMenuLocalize.bttnContinueClicked", "wait 3.5");
-        World.Play(finish);
+        RaceTests.Next();
+        RaceTests.Finish();
         Assert.NotNull(Object.FindObjectOfType<LevelEnjoyMenuEventListner>());
         World.Play("press LevelEnjoyMenuEventListner.onClickNo", "wait 0.1");
         Assert.Equal(1680, UserPrefs.totalCoins);

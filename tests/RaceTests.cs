@@ -138,12 +138,12 @@ public class RaceTests
         Assert.True(Player.GetComponentInChildren<MeshRenderer>().enabled);
     }
 
-    static void Finish()
+    internal static void Finish()
     {
         World.Play("press HUDMenuEventListner.togglePlay", "contact PlayerCar LevelEnd", "press TapdaqListener.ClickCategoryNotNow");
     }
 
-    static void Next()
+    internal static void Next()
     {
         World.Play("press LevelCompleteMenuLocalize.bttnContinueClicked", "wait 3.5");
     }
