@@ -238,6 +238,7 @@ public static class Layout
         car.AddComponent<Rigidbody>();
         car.AddComponent<BoxCollider>();
         car.AddComponent<CarMoveMulti>();
+        car.AddComponent<SmoothFollow>();
         car.AddComponent<CarRacePhotonNetwork>();
     }
 
@@ -287,9 +288,9 @@ public static class Layout
         GameObject intro = Obj("Intro");
         intro.AddComponent<Animator>();
         intro.AddComponent<StartTween>();
-        GameObject marker = Obj("Marker", z: 10);
-        marker.transform.position = new Vector3(2, 1, 0);
-        marker.AddComponent<UIToWorldSpace>();
+        GameObject marked = Obj("Marked");
+        marked.transform.position = new Vector3(2, 1, 0);
+        Obj("Marker").AddComponent<UIToWorldSpace>().target = marked.transform;
         Obj("ScreenShot").AddComponent<ScreenShot>();
     }
 

@@ -16,9 +16,10 @@
 //   prefs NAME ...              print stored settings and progress (UserPrefs fields)
 //   pause | resume              the app goes to the background and back (OnApplicationPause)
 //   room NICK                   another player opens a two-seat room and waits (Photon)
-//   join NICK | leave NICK      another player joins or leaves this room (Photon)
+//   join NICK | leave NICK      another player joins or leaves this room, or the waiting room (Photon)
 //   spawn NICK PREFAB           another player's car appears (Photon)
 //   update OBJECT FWD HORIZ X Y Z VZ  an update from the remote car's owner (Photon)
+//   rpc NICK VIEWID METHOD [INT ...]  another player's buffered RPC on a scene view of their room (Photon)
 //   # ...                       a comment
 using System;
 using System.Collections.Generic;
@@ -75,6 +76,7 @@ public static class Program
             case "join": Engine.Step(() => others[w[1]] = PhotonServer.Join(w[1])); break;
             case "leave": Engine.Step(() => PhotonServer.Leave(others[w[1]])); break;
             case "spawn": Engine.Step(() => PhotonServer.Spawn(others[w[1]], w[2], new Vector3(2, 1, 0), Quaternion.identity)); break;
+            case "rpc": PhotonServer.BufferedRpc(others[w[1]], int.Parse(w[2]), w[3], w.Skip(4).Select(a => (object)int.Parse(a)).ToArray()); break;
             case "update":
                 Engine.Step(() => PhotonServer.Receive(Find(w[1]).GetComponent<PhotonView>(), Num(w[2]), Num(w[3]),
                     new Vector3(Num(w[4]), Num(w[5]), Num(w[6])), Quaternion.identity, new Vector3(0, 0, Num(w[7]))));

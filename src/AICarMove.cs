@@ -23,6 +23,7 @@ public class AICarMove : MonoBehaviour
     float ActualfwdSpeed;
 
     bool isCarAlive;
+    bool isGameStopped;
     public Transform _explosionPosition;
     public GameObject _explosionEffect;
 
@@ -63,11 +64,13 @@ public class AICarMove : MonoBehaviour
     private void OnGameStart()
     {
         isCarAlive = true;
+        isGameStopped = false;
     }
     
     private void OnGameStop()
     {
         isCarAlive = false;
+        isGameStopped = true;
     }
 
     void Update()
@@ -125,7 +128,7 @@ public class AICarMove : MonoBehaviour
         if (isCarAlive)
         {
             // Hitting layer 8 counts as a crash. The car is hidden and stopped, and resetCar
-            // brings it back one second later.
+            // brings it back one second later, driving again unless the game stopped meanwhile.
             if (other.collider.gameObject.layer == 8)
             {
                 isCarAlive = false;
@@ -161,7 +164,7 @@ public class AICarMove : MonoBehaviour
             transform.position = new Vector3(0, 0, transform.position.z - 20);
         }
      
-        isCarAlive = true;
+        isCarAlive = !isGameStopped;
         GetComponent<Rigidbody>().isKinematic = false;
     }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class CarRacePhotonDemo : MonoBehaviour
@@ -37,12 +38,12 @@ public class CarRacePhotonDemo : MonoBehaviour
             }
         }
 
-        // A zero position means no controlled car was found, so the spawn point is picked by
-        // player ID. ID 1 uses spawnPoint[0].
+        // A zero position means no controlled car was found, so the spawn point is picked by the
+        // player's place by ID among those in the room. The lowest ID uses spawnPoint[0].
         if (pos == Vector3.zero)
         {
-            pos = spawnPoint[id - 1].position;
-            rot = spawnPoint[id - 1].rotation;
+            pos = spawnPoint[PhotonNetwork.playerList.Count(p => p.ID < id)].position;
+            rot = spawnPoint[PhotonNetwork.playerList.Count(p => p.ID < id)].rotation;
         }
 
        

@@ -47,8 +47,8 @@ public class CarRacePhotonManager : MonoBehaviour
     {
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.GAMEPLAY);
 
-        // Each client picks its own track index here. Reading clients get it replaced in
-        // OnPhotonSerializeView.
+        // Each client picks its own track index here; only the master's is used, sent with
+        // TrackSpawn, and reading clients also get it in OnPhotonSerializeView.
         randomNumber = UnityEngine.Random.Range(0, tracks.Length);
         pV = GetComponent<PhotonView>();
         playerName.gameObject.SetActive(true);
@@ -185,16 +185,13 @@ public class CarRacePhotonManager : MonoBehaviour
 
     void OnJoinedRoom()
     {
-        // The master sends this right after joining. The RPC is not buffered, so clients that join
-        // later do not run it.
+        // The master sends these right after joining. AIcarsSpawn is not buffered, so clients that
+        // join later do not run it; TrackSpawn is, so they activate the master's track too.
         if (PhotonNetwork.player.IsMasterClient)
         {
             pV.RPC("AIcarsSpawn", PhotonTargets.All);
-
+            pV.RPC("TrackSpawn", PhotonTargets.AllBuffered, randomNumber);
         }
-
-        // Every client in the room activates tracks[randomNumber] using its own current index.
-        pV.RPC("TrackSpawn", PhotonTargets.All);
 
 
 
@@ -204,9 +201,9 @@ public class CarRacePhotonManager : MonoBehaviour
     }
 
     [PunRPC]
-    void TrackSpawn()
+    void TrackSpawn(int index)
     {
-        tracks[randomNumber].gameObject.SetActive(true);
+        tracks[index].gameObject.SetActive(true);
     }
 
     [PunRPC]
@@ -262,7 +259,9 @@ public class CarRacePhotonManager : MonoBehaviour
     public void OnPhotonPlayerDisconnected(PhotonPlayer player)
     {
         Debug.Log("Player Disconnected " + player.NickName);
-        // With two cars, one disconnect leaves 1, and GameOver ends the race.
+        // Before the countdown end no car is counted yet, and the count is taken from the players
+        // left then. With two cars, one disconnect leaves 1, and GameOver ends the race.
+        if (numberOfCarsInRoom == 0) return;
         numberOfCarsInRoom--;
 
         GameOver();
@@ -292,7 +291,7 @@ public class CarRacePhotonManager : MonoBehaviour
 
     void CarSpawn()
     {
-        // Spawn indexes spawn points by this ID minus one.
+        // Spawn picks the spawn point by this ID's place among the players in the room.
         game.SelectVehicle(UserPrefs.currentVehicle);
         game.Spawn(PhotonNetwork.player.ID);
 
@@ -330,7 +329,7 @@ public class CarRacePhotonManager : MonoBehaviour
     {
         if (PhotonNetwork.isMasterClient)
         {
-            if (PhotonNetwork.room.PlayerCount >= 1)
+            if (PhotonNetwork.room.PlayerCount > 1)
             {
                 PhotonNetwork.SetMasterClient(PhotonNetwork.masterClient.GetNext());
 

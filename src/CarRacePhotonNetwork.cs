@@ -39,7 +39,7 @@ public class CarRacePhotonNetwork : Photon.MonoBehaviour
 
                 if (cameraCarRace)
             {
-                cameraCarRace.gameObject.SetActive(true);
+                cameraCarRace.enabled = true;
             }
 
             // The curved world bends around the local car only.
@@ -51,7 +51,7 @@ public class CarRacePhotonNetwork : Photon.MonoBehaviour
         {
             if (cameraCarRace)
             {
-                cameraCarRace.gameObject.SetActive(false);
+                cameraCarRace.enabled = false;
             }
            
             carController.canControl = false;

@@ -17,7 +17,9 @@ public class CurveFollow : MonoBehaviour
         // Progress grows 0.1 per second, so it reaches the clamped end after ten seconds.
         time += Time.deltaTime * 0.1f;
         transform.position = _curve.GetPointAt(Mathf.Clamp01(time));
-        // Faces the point one frame further along the curve.
-        transform.rotation = Quaternion.LookRotation(_curve.GetPointAt(Mathf.Clamp01(time + Time.deltaTime * 0.1f)) - _curve.GetPointAt(Mathf.Clamp01(time)));
+        // Faces the point one frame further along the curve; at the clamped end the two coincide,
+        // and the last heading stays.
+        Vector3 ahead = _curve.GetPointAt(Mathf.Clamp01(time + Time.deltaTime * 0.1f)) - _curve.GetPointAt(Mathf.Clamp01(time));
+        if (ahead != Vector3.zero) transform.rotation = Quaternion.LookRotation(ahead);
     }
 }

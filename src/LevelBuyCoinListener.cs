@@ -35,9 +35,9 @@ public class LevelBuyCoinListener : MonoBehaviour {
         {
             Destroy(GameObject.FindGameObjectWithTag("LevelBuyCoin"));
             Resources.UnloadUnusedAssets();
-            // Both crash and game over come back as CRASHED, so leaving the store after a game
-            // over returns to the crash screen.
-            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.CRASHED);
+            // Crash and game over each come back as themselves, so leaving the store returns to
+            // the screen the prompt was opened from.
+            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState());
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
         }
         else if (SingeltonBase<GameManager>.Instance.GetPreviousGameState() == GameManager.GameState.TIMEOVER)

@@ -38,10 +38,11 @@ public class LoadingMenuEventListner : MonoBehaviour {
 
         UserPrefs.isloading = false;
 
-        // Music comes back only when sound is on; with sound off it stays off after loading.
+        // Music comes back only when sound is on and Awake switched it off; with sound off it
+        // stays off after loading.
         if (UserPrefs.isSound) {
-            UserPrefs.isMusic = true;
             if (UserPrefs.isAudioDisabled) {
+                UserPrefs.isMusic = true;
                 UserPrefs.isAudioDisabled = false;
             }
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.UNMUTESOUND);

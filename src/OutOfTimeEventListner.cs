@@ -97,6 +97,11 @@ public class OutOfTimeEventListner : MonoBehaviour
     public void btnSkipClicked()
     {
         GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSKIP);
+        if (UserPrefs.isAudioDisabled)
+        {
+            UserPrefs.isSound = true;
+            UserPrefs.isAudioDisabled = false;
+        }
     }
 
 

@@ -334,7 +334,7 @@ public class SoundManager : SingeltonBase <SoundManager>
 			}
 		
 		// This switch runs whatever the user's sound settings are, so MUTESOUND and UNMUTESOUND
-		// always take effect.
+		// always take effect; UNMUTESOUND leaves the music muted while it is switched off.
 		switch(SingeltonBase<GameManager>.Instance.GetSoundState())
 		{
 			
@@ -348,7 +348,7 @@ public class SoundManager : SingeltonBase <SoundManager>
 				                                       Camera.main.GetComponent<AudioListener>().enabled=false;
 			 break;
 			
-			case GameManager.SoundState.UNMUTESOUND : UnMuteSound();
+			case GameManager.SoundState.UNMUTESOUND : if(UserPrefs.isMusic) UnMuteSound();
 				                                      if(Camera.main && Camera.main.GetComponent<AudioListener>())
 				                                       Camera.main.GetComponent<AudioListener>().enabled=true;
 				 break;
@@ -526,13 +526,15 @@ public class SoundManager : SingeltonBase <SoundManager>
 	/// </summary>
 	public void GamePlayBgSound()
 	{
-		// This never mutes, and it does not set volume or isGamePlaySound. A later PlaySound may
-		// still see the flag as false and restart the track.
+		// This never mutes. It sets the gameplay volume and isGamePlaySound, so a later PlaySound
+		// does not restart the track.
 		if(UserPrefs.isMusic){
 				GetComponent<AudioSource>().mute=false;
 		}
 	
 		GetComponent<AudioSource>().clip= gamePlayBGSound;
+		GetComponent<AudioSource>().volume=0.7f;
+		isGamePlaySound=true;
 			
 		GetComponent<AudioSource>().Play ();
 	}

@@ -158,9 +158,9 @@ public class TapdaqListener : SingeltonBase<TapdaqListener> {
     //// show cp
     public void ShowCrosspromotionAd(Image TargetImage, AdTypes type, AdSizes size)
     {
-        // The flag is cleared on every show call, so only a call that mutes the sound sets it, and
-        // the click handlers restore volume only in that case.
-        issound = false;
+        // The flag is cleared on every show call unless the sound it marks is still muted, so only
+        // a call that mutes the sound sets it, and the click handlers restore volume only then.
+        issound = issound && AudioListener.volume == 0;
         if (!tapdaqmgr)
         {
             DebugNew.LogError("TapDaqmgr");

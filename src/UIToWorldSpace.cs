@@ -14,10 +14,10 @@ public class UIToWorldSpace : MonoBehaviour {
 
 		Vector3 viewportPos;
 
-		// Viewport coordinates run 0 to 1 across the main camera, and the result is written back
-		// as a world position every frame.
-		viewportPos = Camera.main.WorldToViewportPoint (transform.position);
-		transform.position = viewportPos;
+		// Viewport coordinates run 0 to 1 across the main camera; the target's are turned into the
+		// screen point where this UI element sits, every frame.
+		viewportPos = Camera.main.WorldToViewportPoint (target.position);
+		transform.position = Camera.main.ViewportToScreenPoint (viewportPos);
 
 	}
 }

@@ -3,7 +3,7 @@
 // PUN's callbacks, sent to every MonoBehaviour; RPCs reach the [PunRPC] methods of the view's object;
 // PhotonNetwork.Instantiate loads from Resources and gives the view an id and an owner; every frame the
 // views this client owns write OnPhotonSerializeView. The other players are played by the host through
-// PhotonServer (join, leave, their cars, their updates), as the server would tell the client.
+// PhotonServer (join, leave, their cars, their updates, their buffered RPCs), as the server would tell the client.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,6 +48,8 @@ public class Room
     internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
     /// <summary>The server numbers the players of each room from 1 in the order they enter it.</summary>
     internal int lastActor;
+    /// <summary>The buffered RPCs the server replays to each client that enters.</summary>
+    internal readonly List<Action> buffered = new List<Action>();
     public int PlayerCount { get { return players.Count; } }
 }
 
@@ -236,6 +238,7 @@ public static class PhotonServer
         PhotonNetwork.masterClient = joined.players[0];
         Debug.Log("photon: joined room with " + joined.PlayerCount + " of " + joined.MaxPlayers + " players");
         Engine.SendToAll("OnJoinedRoom");
+        foreach (Action rpc in joined.buffered.ToList()) rpc();
     }
 
     /// <summary>The server starts over: no rooms, this client disconnected.</summary>
@@ -259,19 +262,31 @@ public static class PhotonServer
         return other;
     }
 
-    /// <summary>Another player joins this client's room.</summary>
+    /// <summary>Another player's buffered RPC on a scene view: this client runs it in that room, now or on entering.</summary>
+    public static void BufferedRpc(PhotonPlayer sender, int viewID, string methodName, params object[] parameters)
+    {
+        Room room = rooms.First(r => r.players.Contains(sender));
+        Action rpc = () => Engine.SendTo(UnityEngine.Object.FindObjectsOfType<PhotonView>().First(v => v.viewID == viewID).gameObject, methodName, parameters);
+        room.buffered.Add(rpc);
+        if (room == PhotonNetwork.room) rpc();
+    }
+
+    /// <summary>Another player joins this client's room, or while it is in none, the room opened last.</summary>
     public static PhotonPlayer Join(string nickName)
     {
-        PhotonPlayer other = new PhotonPlayer { ID = ++PhotonNetwork.room.lastActor, NickName = nickName };
-        PhotonNetwork.room.players.Add(other);
-        Engine.SendToAll("OnPhotonPlayerConnected", other);
+        Room room = PhotonNetwork.room ?? rooms.Last();
+        PhotonPlayer other = new PhotonPlayer { ID = ++room.lastActor, NickName = nickName };
+        room.players.Add(other);
+        if (room == PhotonNetwork.room) Engine.SendToAll("OnPhotonPlayerConnected", other);
         return other;
     }
 
     /// <summary>Another player leaves; the master role passes on if it was theirs.</summary>
     public static void Leave(PhotonPlayer other)
     {
-        PhotonNetwork.room.players.Remove(other);
+        Room room = rooms.First(r => r.players.Contains(other));
+        room.players.Remove(other);
+        if (room != PhotonNetwork.room) return;
         foreach (PhotonView view in UnityEngine.Object.FindObjectsOfType<PhotonView>().Where(v => v.owner == other)) UnityEngine.Object.Destroy(view.gameObject);
         if (PhotonNetwork.masterClient == other) PhotonNetwork.SetMasterClient(PhotonNetwork.room.players.OrderBy(p => p.ID).First());
         Engine.SendToAll("OnPhotonPlayerDisconnected", other);

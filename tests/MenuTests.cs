@@ -97,10 +97,13 @@ public class MenuTests
         Assert.Equal(GameManager.GameState.MODESELECTIONMENU, World.State);
     }
 
-    [Fact]
-    public void LoadingMutesMusicLoadsGameSceneAndStartsGameplayWithMusicBack()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void LoadingMutesMusicLoadsGameSceneAndStartsGameplayWithMusicBackOnlyIfItWasOn(bool musicOn)
     {
         World.Start();
+        if (!musicOn) World.Play("press MainMenuEventListner.ShowSettings", "press LevelSettingsMenuEventListner.ToggleMusic", "press LevelSettingsMenuEventListner.HideMenu");
         World.Play("press MainMenuEventListner.Play", "press MainMenuEventListner.NormalModeClicked", "press MainMenuEventListner.Play");
         Assert.Equal(GameManager.GameState.LOADING, World.State);
         Assert.False(UserPrefs.isMusic);
@@ -109,9 +112,9 @@ public class MenuTests
         Assert.True(Object.FindObjectOfType<SoundManager>().GetComponent<AudioSource>().mute);
         World.Play("wait 2.5");
         Assert.Equal(GameManager.GameState.GAMEPLAY, World.State);
-        Assert.True(UserPrefs.isMusic);
+        Assert.Equal(musicOn, UserPrefs.isMusic);
         AudioSource music = Object.FindObjectOfType<SoundManager>().GetComponent<AudioSource>();
-        Assert.False(music.mute);
+        Assert.Equal(!musicOn, music.mute);
         Assert.Equal("gameplay", music.clip.name);
         Assert.False(UserPrefs.isMultiplayerMode);
         Assert.Null(Object.FindObjectOfType<LoadingMenuEventListner>());

@@ -80,17 +80,18 @@ public class OnlineTests
         Assert.Equal(2, CarRacePhotonManager.numberOfCarsInRoom);
     }
 
-    // Countdown end: the stored vehicle is spawned at the spawn point of this player's number, and the
-    // room is hidden from random joins.
+    // Countdown end: the stored vehicle is spawned at the spawn point of this player's place by number
+    // in the room (player 3 after player 2 left is second), and the room is hidden from random joins.
 
     [Theory]
-    [InlineData(false, -2f)]
-    [InlineData(true, 2f)]
-    public void CountdownEndSpawnsTheStoredCarAtThePlayersSpawnPointAndHidesTheRoom(bool carolWaits, float x)
+    [InlineData("", -2f)]
+    [InlineData("room Carol", 2f)]
+    [InlineData("room Carol,join Hal,leave Hal", 2f)]
+    public void CountdownEndSpawnsTheStoredCarAtThePlayersSpawnPointAndHidesTheRoom(string before, float x)
     {
-        CarRacePhotonManager manager = Online("Alice", 3, carolWaits ? new[] { "room Carol" } : new string[0]);
+        CarRacePhotonManager manager = Online("Alice", 3, before.Split(',', System.StringSplitOptions.RemoveEmptyEntries));
         Assert.True(PhotonNetwork.room.IsVisible);
-        Assert.Equal(!carolWaits, PhotonNetwork.isMasterClient);
+        Assert.Equal(before == "", PhotonNetwork.isMasterClient);
         World.Play("wait 6");
         Assert.Equal(x, World.Get<CarMoveMulti>("Car3").transform.position.x);
         Assert.False(PhotonNetwork.room.IsVisible);
@@ -103,7 +104,30 @@ public class OnlineTests
         Assert.False(PhotonNetwork.inRoom);
     }
 
+    [Fact]
+    public void AJoiningClientActivatesTheTrackTheMasterSentBufferedNotItsOwn()
+    {
+        CarRacePhotonManager manager = Online("Alice", 1, "room Gus", "rpc Gus 1 TrackSpawn 1");
+        Assert.False(PhotonNetwork.isMasterClient);
+        Assert.Same(manager.tracks[1], Assert.Single(manager.tracks, t => t.activeSelf));
+    }
+
     // Game-over count: each player who leaves takes one car off; at one car or none the race is over.
+    // Before the countdown end no car is counted, so a leave then ends nothing.
+
+    [Fact]
+    public void APlayerLeavingDuringTheCountdownLeavesTheRaceToStartWithAnAIFiller()
+    {
+        Online();
+        World.Play("join Bob", "wait 2", "leave Bob");
+        Assert.Equal(0, CarRacePhotonManager.numberOfCarsInRoom);
+        Assert.Equal(GameManager.GameState.GAMEPLAY, World.State);
+        Assert.True(PhotonNetwork.inRoom);
+        World.Play("wait 8");
+        Assert.Equal(2, CarRacePhotonManager.numberOfCarsInRoom);
+        Assert.Single(Object.FindObjectsOfType<AICarMove>());
+        Assert.Equal(GameManager.GameState.GAMEPLAY, World.State);
+    }
 
     [Theory]
     [InlineData(2, GameManager.GameState.LEVELCOMPLETE, false)]

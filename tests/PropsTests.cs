@@ -32,16 +32,18 @@ public class PropsTests
     }
 
     [Fact]
-    public void CurveFollowReachesTheEndOfTheCurveInTenSecondsFacingAhead()
+    public void CurveFollowReachesTheEndOfTheCurveInTenSecondsAndKeepsFacingAhead()
     {
         World.Start("PropsScene");
         Transform follower = World.Get<Transform>("Follower");
         World.Play("wait 4.98");
         Assert.True(Vector3.Distance(new Vector3(5, 0, 10), follower.position) < 0.05f);
         Near(45, follower.eulerAngles.y, 0.5f);
-        World.Play("wait 5");
-        Assert.True(Vector3.Distance(new Vector3(10, 0, 20), follower.position) < 0.01f);
-        Assert.True(Vector3.Distance(Vector3.forward, follower.forward) < 0.01f);
+        // The last stretch turned to +x: past the end the follower keeps that heading.
+        World.Get<BezierCurve>("Curve").points[3] = new Vector3(20, 0, 10);
+        World.Play("wait 6");
+        Assert.True(Vector3.Distance(new Vector3(20, 0, 10), follower.position) < 0.01f);
+        Assert.True(Vector3.Distance(Vector3.right, follower.forward) < 0.01f);
     }
 
     [Fact]
@@ -120,15 +122,16 @@ public class PropsTests
     }
 
     [Fact]
-    public void UIToWorldSpaceMovesToItsViewportPointOfTheMainCamera()
+    public void UIToWorldSpaceFollowsTheScreenPointOfItsTarget()
     {
         World.Start("PropsScene");
         Transform marker = World.Get<Transform>("Marker");
         float halfHeight = 10 * (float)Math.Tan(30 * Mathf.Deg2Rad), halfWidth = halfHeight * 16 / 9;
-        Assert.Equal(new Vector3(0.5f + 2 / halfWidth / 2, 0.5f + 1 / halfHeight / 2, 10), marker.position);
-        marker.position = new Vector3(0, 0, 5);
+        Vector3 expected = new Vector3((0.5f + 2 / halfWidth / 2) * Screen.width, (0.5f + 1 / halfHeight / 2) * Screen.height, 10);
+        Assert.True(Vector3.Distance(expected, marker.position) < 1e-3f);
+        World.Get<Transform>("Marked").position = new Vector3(0, 0, 5);
         World.Play("wait 0.02");
-        Assert.Equal(new Vector3(0.5f, 0.5f, 15), marker.position);
+        Assert.Equal(new Vector3(Screen.width / 2, Screen.height / 2, 15), marker.position);
     }
 
     [Fact]

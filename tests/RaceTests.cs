@@ -257,4 +257,16 @@ public class RaceTests
         World.Play("wait 0.2", "press OutOfTimeEventListner.btnHomeClicked", "wait 0.1");
         Assert.Equal("MenusScene", Engine.currentScene);
     }
+
+    [Fact]
+    public void SkippingTheOutOfTimeScreenGivesBackTheSoundItMuted()
+    {
+        Race();
+        World.Play("wait 30");
+        Assert.False(UserPrefs.isSound);
+        World.Play("press OutOfTimeEventListner.btnSkipClicked");
+        Assert.Equal(GameManager.GameState.LEVELSKIP, World.State);
+        Assert.True(UserPrefs.isSound);
+        Assert.False(UserPrefs.isAudioDisabled);
+    }
 }

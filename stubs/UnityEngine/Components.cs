@@ -108,6 +108,9 @@ namespace UnityEngine
             float h = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z, w = h * Screen.width / Screen.height;
             return new Vector3(0.5f + local.x / w * 0.5f, 0.5f + local.y / h * 0.5f, local.z);
         }
+
+        /// <summary>Viewport to pixels of the screen; z stays the distance.</summary>
+        public Vector3 ViewportToScreenPoint(Vector3 position) { return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z); }
     }
 
     public class Animator : Behaviour { }
