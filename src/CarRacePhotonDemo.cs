@@ -42,8 +42,9 @@ public class CarRacePhotonDemo : MonoBehaviour
         // player's place by ID among those in the room. The lowest ID uses spawnPoint[0].
         if (pos == Vector3.zero)
         {
-            pos = spawnPoint[PhotonNetwork.playerList.Count(p => p.ID < id)].position;
-            rot = spawnPoint[PhotonNetwork.playerList.Count(p => p.ID < id)].rotation;
+            Transform seat = spawnPoint[PhotonNetwork.playerList.Count(p => p.ID < id)];
+            pos = seat.position;
+            rot = seat.rotation;
         }
 
        
